@@ -634,7 +634,7 @@ public class LevelController : MonoBehaviour
 		Camera.main.transform.rotation = _missionController.OverviewCameraPosition.rotation;
 		
 		_homeScreen.Show();
-		_homeScreen.SetLocationDescription((App.LastPlayedLevel.GetLevel<MissionData>()).Location);
+		_homeScreen.SetLocationDescription((App.LastPlayedLevel.GetData<MissionData>()).Location);
 		
 		SpawnAirplane(_missionController.AirplaneSpawnPoint);
 		
@@ -863,7 +863,7 @@ public class LevelController : MonoBehaviour
 		
 		App.SaveGame();
 		
-		Analytics.WinLevel(App.LastPlayedLevel.Level, App.LastPlayedLevel.Level.NumberOfStars, _usedRetrys);
+		Analytics.WinLevel(App.LastPlayedLevel.Data, App.LastPlayedLevel.Data.NumberOfStars, _usedRetrys);
 		Analytics.CurrencyVariation("MissionReward", null, reward);
 
 		StartCoroutine(EndMissionCutscene(star1, star2, star3, reward));
@@ -996,7 +996,7 @@ public class LevelController : MonoBehaviour
 		
 		_hudScreen.SetTargetTimeVisible(_missionController.IsTimedMission);
 		
-		Analytics.ObjectiveCompleted(App.LastPlayedLevel.Level, completed.Number);
+		Analytics.ObjectiveCompleted(App.LastPlayedLevel.Data, completed.Number);
 	}
 	
 	void EnterAirCurrent()
@@ -1241,7 +1241,7 @@ public class LevelController : MonoBehaviour
 		// this one.
 		BackToBounds();
 		
-		Analytics.FailLevel(App.LastPlayedLevel.Level);
+		Analytics.FailLevel(App.LastPlayedLevel.Data);
 		
 		if (_freeFlightController != null)
 		{
@@ -1290,7 +1290,7 @@ public class LevelController : MonoBehaviour
 	
 	void RestartMission()
 	{
-		App.PlayLevel(App.LastPlayedLevel.Level);	
+		App.PlayLevel(App.LastPlayedLevel.Data);	
 	}	
 	
 	/// <summary>
@@ -1334,7 +1334,7 @@ public class LevelController : MonoBehaviour
 		}
 		if (checkpoint != null)
 		{			
-			Analytics.RetryLevel(App.LastPlayedLevel.Level, checkpoint);
+			Analytics.RetryLevel(App.LastPlayedLevel.Data, checkpoint);
 		}
 
 		if (_freeFlightController != null)

@@ -162,7 +162,7 @@ public class Store : MonoBehaviour
             });
     }
 
-    public Iap.ProductInfo ProductInfo(StoreItem storeItem, int quantity)
+    public Iap.ProductInfo ProductInfo(StoreItem storeItem, int quantity = 1)
     {
         return _iap.GetProductInfo(storeItem.IapId, quantity);
     }

@@ -1,0 +1,9 @@
+using System;
+
+public class Ads
+{
+    public void ShowInterstitial(string placement)
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class OneTimeOfferScreen : UIScreen
+{
+    public bool FindOffer()
+    {
+        throw new NotImplementedException();
+    }
+}

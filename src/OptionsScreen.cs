@@ -1,0 +1,7 @@
+using System;
+
+public class OptionsScreen : UIScreen
+{
+    public event Action EventBackPressed;
+    public event Action EventRestorePurchasesPressed;
+}

@@ -1,0 +1,6 @@
+using System;
+
+public class SoftCurrencyStoreItem : StoreItem
+{
+    public int Amount { get { throw new NotImplementedException(); } }
+}

@@ -1,0 +1,6 @@
+using System;
+
+public class StarterPackScreen : UIScreen
+{
+    public event Action EventBoughtPack;
+}
