@@ -1,79 +1,93 @@
-using System;
+using UnityEngine;
 
+/// <summary>
+/// Reports each game event with its values; no analytics service is reachable here, so the
+/// report goes to the log.
+/// </summary>
 public static class Analytics
 {
+    private static void Report(string name, params object[] values)
+    {
+        Debug.Log("Analytics: " + name + " " + string.Join(", ", values));
+    }
+
+    private static string Id(Iap.Id id)
+    {
+        return id == null ? "none" : id.Name;
+    }
+
     public static void PurchaseItem(StoreItem item)
     {
-        throw new NotImplementedException();
+        Report("PurchaseItem", item.Item.UniqueId);
     }
 
     public static void CurrencyVariation(string reason, StoreItem item, int amount)
     {
-        throw new NotImplementedException();
+        Report("CurrencyVariation", reason, item == null ? "none" : item.Item.UniqueId, amount);
     }
 
     public static void PurchaseIapStart(Iap.Id id)
     {
-        throw new NotImplementedException();
+        Report("PurchaseIapStart", Id(id));
     }
 
     public static void PurchaseIapSucceeded(Iap.Id id, Iap.ProductInfo productInfo)
     {
-        throw new NotImplementedException();
+        Report("PurchaseIapSucceeded", Id(id), productInfo == null ? "no product info" : productInfo.Price);
     }
 
     public static void WinLevel(LevelData level, int stars, int usedRetries)
     {
-        throw new NotImplementedException();
+        Report("WinLevel", level.UniqueId, stars, usedRetries);
     }
 
     public static void FailLevel(LevelData level)
     {
-        throw new NotImplementedException();
+        Report("FailLevel", level.UniqueId);
     }
 
     public static void RetryLevel(LevelData level, CheckpointTrigger checkpoint)
     {
-        throw new NotImplementedException();
+        Report("RetryLevel", level.UniqueId, checkpoint == null ? "start" : checkpoint.name);
     }
 
     public static void ObjectiveCompleted(LevelData level, int objectiveNumber)
     {
-        throw new NotImplementedException();
+        Report("ObjectiveCompleted", level.UniqueId, objectiveNumber);
     }
 
     public static void StartFreeFlight(float time, int totalBalloons)
     {
-        throw new NotImplementedException();
+        Report("StartFreeFlight", time, totalBalloons);
     }
 
     public static void ExitFreeFlight()
     {
-        throw new NotImplementedException();
+        Report("ExitFreeFlight");
     }
 
     public static void CrashedFreeFlight()
     {
-        throw new NotImplementedException();
+        Report("CrashedFreeFlight");
     }
 
     public static void AirportLandFreeFlight(MissionSpot spot)
     {
-        throw new NotImplementedException();
+        Report("AirportLandFreeFlight", spot.name);
     }
 
     public static void StarMissionFreeFlight(FreeFlightObjective objective)
     {
-        throw new NotImplementedException();
+        Report("StarMissionFreeFlight", objective.GetDescription());
     }
 
     public static void CompleteMissionFreeFlight(FreeFlightObjective objective, float time)
     {
-        throw new NotImplementedException();
+        Report("CompleteMissionFreeFlight", objective.GetDescription(), time);
     }
 
     public static void RespawnAirplaneFreeFlight(FreeFlightObjective objective)
     {
-        throw new NotImplementedException();
+        Report("RespawnAirplaneFreeFlight", objective == null ? "none" : objective.GetDescription());
     }
 }

@@ -1,15 +1,23 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// On an airplane's hangar model: the camera limits and the stats bars (0..1).
+/// </summary>
 public class HangarAirplane : MonoBehaviour
 {
-    public float CameraDistanceMax { get { throw new NotImplementedException(); } }
+    [SerializeField] private float _cameraDistanceMax = 12f;
+    [SerializeField] private float _cameraDistanceMin = 6f;
+    [SerializeField] private float _maxSpeed;
+    [SerializeField] private float _handling;
+    [SerializeField] private float _weight;
 
-    public float CameraDistanceMin { get { throw new NotImplementedException(); } }
+    public float CameraDistanceMax { get { return _cameraDistanceMax; } }
 
-    public float MaxSpeed { get { throw new NotImplementedException(); } }
+    public float CameraDistanceMin { get { return _cameraDistanceMin; } }
 
-    public float Handling { get { throw new NotImplementedException(); } }
+    public float MaxSpeed { get { return _maxSpeed; } }
 
-    public float Weight { get { throw new NotImplementedException(); } }
+    public float Handling { get { return _handling; } }
+
+    public float Weight { get { return _weight; } }
 }

@@ -1,8 +1,14 @@
-using System;
+using UnityEngine;
 
+/// <summary>
+/// An item the user's inventory counts, up to MaxQuantity.
+/// </summary>
 public class InventoryItemData : ItemData
 {
-    public virtual int MaxQuantity { get { throw new NotImplementedException(); } }
+    [SerializeField] private int _maxQuantity = 1;
+    [SerializeField] private bool _notify;
 
-    public bool Notify { get { throw new NotImplementedException(); } }
+    public virtual int MaxQuantity { get { return _maxQuantity; } }
+
+    public bool Notify { get { return _notify; } }
 }

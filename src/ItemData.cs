@@ -1,18 +1,44 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// Something the store sells; its store entry is found in the App's store.
+/// </summary>
 public class ItemData : ScriptableObject
 {
-    public string UniqueId { get { throw new NotImplementedException(); } }
+    [SerializeField] private string _uniqueId;
+    [SerializeField] private string _name;
+    [SerializeField] private Texture2D _thumbnail;
 
-    public string Name { get { throw new NotImplementedException(); } }
+    public string UniqueId { get { return _uniqueId; } }
 
-    public Texture2D Thumbnail2D { get { throw new NotImplementedException(); } }
+    public string Name { get { return _name; } }
 
-    public StoreItem StoreItem { get { throw new NotImplementedException(); } }
+    public Texture2D Thumbnail2D { get { return _thumbnail; } }
 
+    public StoreItem StoreItem
+    {
+        get
+        {
+            foreach (StoreItem item in App.Store.GetItems<StoreItem>())
+            {
+                if (item.Item == this)
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Gives the item an id before it is saved, if it has none.
+    /// </summary>
     public virtual void OnBeforeSerialize()
     {
-        throw new NotImplementedException();
+        if (string.IsNullOrEmpty(_uniqueId))
+        {
+            _uniqueId = Guid.NewGuid().ToString();
+        }
     }
 }

@@ -1,11 +1,17 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// A discount on one item: the fraction off and the price before it.
+/// </summary>
 public class OfferData : ScriptableObject
 {
-    public ItemData Item { get { throw new NotImplementedException(); } }
+    [SerializeField] private ItemData _item;
+    [SerializeField] private float _softCurrencyDiscount;
+    [SerializeField] private int _originalPrice;
 
-    public float SoftCurrencyDiscount { get { throw new NotImplementedException(); } }
+    public ItemData Item { get { return _item; } }
 
-    public int OriginalPrice { get { throw new NotImplementedException(); } }
+    public float SoftCurrencyDiscount { get { return _softCurrencyDiscount; } }
+
+    public int OriginalPrice { get { return _originalPrice; } }
 }

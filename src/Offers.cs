@@ -1,7 +1,14 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
+/// <summary>
+/// The store's current offers.
+/// </summary>
+[Serializable]
 public class Offers
 {
-    public List<OfferData> OffersList { get { throw new NotImplementedException(); } }
+    [SerializeField] private List<OfferData> _offers;
+
+    public List<OfferData> OffersList { get { return _offers; } }
 }

@@ -268,8 +268,7 @@ public class Store : MonoBehaviour
             // Apply runs before the coins are taken, so a failed Apply costs nothing.
             if (storeItem.Apply(quantity))
             {
-                // Coin purchases do not add to the inventory here, unlike real-money ones in
-                // OnTransactionSucceeded.
+                App.User.Inventory.Add(storeItem.Item, quantity);
                 App.User.SoftCurrency -= storeItem.SoftCurrencyCost * quantity;
                 App.SaveGame();
                 result(BuyResult.Succeeded);

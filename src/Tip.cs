@@ -1,10 +1,30 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// A tip shows by activating its object.
+/// </summary>
 public class Tip : MonoBehaviour
 {
+    [SerializeField] private string _key;
+
+    public string Key { get { return _key; } }
+
+    public virtual bool IsShown { get { return gameObject.activeSelf; } }
+
+    public virtual void Show()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public virtual void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+
     public void TipDone()
     {
-        throw new NotImplementedException();
+        PlayerPrefs.SetInt("TipDone" + _key, 1);
+        PlayerPrefs.Save();
+        Hide();
     }
 }

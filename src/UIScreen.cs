@@ -1,20 +1,22 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// A screen is shown and hidden by activating its object.
+/// </summary>
 public class UIScreen : MonoBehaviour
 {
     public void Show()
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(true);
     }
 
     public virtual void Hide()
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(false);
     }
 
     public bool IsActive()
     {
-        throw new NotImplementedException();
+        return gameObject.activeSelf;
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,14 +5,16 @@ namespace Framework
 {
     public class SaveArray : SaveValue, IEnumerable<SaveValue>
     {
+        private readonly List<SaveValue> _values = new List<SaveValue>();
+
         public void Add(SaveValue value)
         {
-            throw new NotImplementedException();
+            _values.Add(value);
         }
 
         public IEnumerator<SaveValue> GetEnumerator()
         {
-            throw new NotImplementedException();
+            return _values.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()

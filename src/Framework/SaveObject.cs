@@ -6,21 +6,30 @@ namespace Framework
 {
     public class SaveObject : SaveValue, IEnumerable<KeyValuePair<string, SaveValue>>
     {
+        private readonly Dictionary<string, SaveValue> _values = new Dictionary<string, SaveValue>();
+
+        /// <summary>
+        /// A missing key reads as null.
+        /// </summary>
         public SaveValue this[string key]
         {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
+            get
+            {
+                SaveValue value;
+                return _values.TryGetValue(key, out value) ? value : null;
+            }
+            set { _values[key] = value; }
         }
 
         public SaveValue this[Enum key]
         {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
+            get { return this[key.ToString()]; }
+            set { this[key.ToString()] = value; }
         }
 
         public IEnumerator<KeyValuePair<string, SaveValue>> GetEnumerator()
         {
-            throw new NotImplementedException();
+            return _values.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()

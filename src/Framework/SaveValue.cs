@@ -2,36 +2,59 @@ using System;
 
 namespace Framework
 {
+    /// <summary>
+    /// A node of a saved game: an object, an array or a single int, bool or string.
+    /// </summary>
     public abstract class SaveValue
     {
+        private class Primitive : SaveValue
+        {
+            public readonly object Value;
+
+            public Primitive(object value)
+            {
+                Value = value;
+            }
+        }
+
+        internal static SaveValue Of(object value)
+        {
+            return new Primitive(value);
+        }
+
+        internal object Raw
+        {
+            get { return ((Primitive)this).Value; }
+        }
+
         public static implicit operator SaveValue(int value)
         {
-            throw new NotImplementedException();
+            return new Primitive(value);
         }
 
         public static implicit operator SaveValue(bool value)
         {
-            throw new NotImplementedException();
+            return new Primitive(value);
         }
 
         public static implicit operator SaveValue(string value)
         {
-            throw new NotImplementedException();
+            return new Primitive(value);
         }
 
         public static explicit operator int(SaveValue value)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(value.Raw);
         }
 
         public static explicit operator bool(SaveValue value)
         {
-            throw new NotImplementedException();
+            return Convert.ToBoolean(value.Raw);
         }
 
         public static explicit operator string(SaveValue value)
         {
-            throw new NotImplementedException();
+            return Convert.ToString(value.Raw);
         }
     }
 }

@@ -30,6 +30,16 @@ public class EventDelegate
         mMethodName = methodName;
     }
 
+    public MonoBehaviour target
+    {
+        get { return mTarget; }
+    }
+
+    public string methodName
+    {
+        get { return mMethodName; }
+    }
+
     public void Execute()
     {
         if ((object)mTarget != null && mTarget == null) return; // its object was destroyed

@@ -1,14 +1,14 @@
-// Stand-in for NGUI's UIButton: a plain stand-in that only remembers whether it is enabled; taps reach
-// the game through the host, nothing is drawn.
+// Stand-in for NGUI's UIButton: a plain stand-in. A click (the OnClick message) runs its onClick
+// delegates; nothing is drawn.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-    [SerializeField] private bool mIsEnabled = true;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
 
-    public bool isEnabled
+    private void OnClick()
     {
-        get { return mIsEnabled; }
-        set { mIsEnabled = value; }
+        EventDelegate.Execute(onClick);
     }
 }

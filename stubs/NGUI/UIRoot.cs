@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIRoot: a plain stand-in. A fixed-size root (manualHeight) whose Broadcast sends a
-// message by name to every active behaviour.
+// Stand-in for NGUI's UIRoot: a plain stand-in. A fixed-size root (manualHeight); Broadcast sends a
+// message by name to every object under every active root, as NGUI does.
 using UnityEngine;
 
 public class UIRoot : MonoBehaviour
@@ -13,11 +13,14 @@ public class UIRoot : MonoBehaviour
 
     public static void Broadcast(string funcName)
     {
-        Engine.Broadcast(funcName, null);
+        Broadcast(funcName, null);
     }
 
     public static void Broadcast(string funcName, object param)
     {
-        Engine.Broadcast(funcName, param);
+        foreach (UIRoot root in FindObjectsOfType<UIRoot>())
+        {
+            root.gameObject.BroadcastMessage(funcName, param, SendMessageOptions.DontRequireReceiver);
+        }
     }
 }

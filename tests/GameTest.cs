@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game as the example does, with its own data folder, and fails if the game
+/// logged an error or exception.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected void Start()
+    {
+        Host.Log = null;
+        Program.Start(Data);
+    }
+
+    protected static void Tap(string target)
+    {
+        Program.Execute(new[] { "tap", target });
+    }
+
+    protected static void Wait(float seconds)
+    {
+        Program.Run(seconds);
+    }
+
+    protected static string Show()
+    {
+        return Program.Show();
+    }
+
+    /// <summary>
+    /// Wins levels through the game's own progress code: stars as "111" for stars 1, 2 and 3.
+    /// </summary>
+    protected static void Win(string levelPath, string stars)
+    {
+        Resources.Load<LevelData>(levelPath).Win(stars[0] == '1', stars[1] == '1', stars[2] == '1');
+    }
+
+    public virtual void Dispose()
+    {
+        Assert.Empty(Host.Errors);
+        if (Directory.Exists(Data))
+        {
+            Directory.Delete(Data, true);
+        }
+    }
+}
