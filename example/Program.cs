@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// The start: does what Unity's player does for the game. It builds the scenes in code, starts
 /// the game through App, runs frames at a fixed step and reads commands from standard input, one a
-/// line: tap Target.Method, slide Target.field value, tilt x y z, wait seconds, show, quit.
+/// line: tap Target.Method, slide Target.field value, tilt x y z, wait seconds, show, quit; and for
+/// what the device does: pause, resume (the app leaves and comes back), quality level.
 /// </summary>
 public static class Program
 {
@@ -51,6 +52,10 @@ public static class Program
     public static void Start(string dataPath)
     {
         Host.Reset(dataPath);
+        // The device the game runs on, as the environment gives it.
+        Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), Environment.GetEnvironmentVariable("UNITY_PLATFORM") ?? "Android");
+        SystemInfo.graphicsDeviceName = Environment.GetEnvironmentVariable("UNITY_GRAPHICS_DEVICE") ?? SystemInfo.graphicsDeviceName;
+        SystemInfo.deviceModel = Environment.GetEnvironmentVariable("UNITY_DEVICE_MODEL") ?? SystemInfo.deviceModel;
         _scene = "";
         MenuScenes.Register();
         LevelScenes.Register();
@@ -79,6 +84,22 @@ public static class Program
                 break;
             case "show":
                 Console.Write(Show());
+                break;
+            case "pause":
+                Host.SendApplicationPause(true);
+                foreach (GameNotificationServices.GameNotification n in GameNotificationServices.Scheduled)
+                {
+                    Console.WriteLine("notification " + n);
+                }
+                break;
+            case "resume":
+                Host.SendApplicationPause(false);
+                Console.WriteLine(GameNotificationServices.Scheduled.Count + " notifications scheduled");
+                Run(Step);
+                break;
+            case "quality":
+                QualitySettings.SetQualityLevel(int.Parse(words[1]));
+                Run(Step);
                 break;
             case "quit":
                 Application.Quit();
@@ -236,6 +257,8 @@ public static class Program
             text.AppendFormat("hangar: {0}, camera at {1:0.0} m ({2}..{3})\n", airplane.name.Replace("(Clone)", ""),
                 camera.Distance, camera.DistanceMin, camera.DistanceMax);
         }
+        text.AppendFormat("quality: {0}, {1} fps, shader LOD {2}, fog {3}\n", QualitySettings.names[QualitySettings.GetQualityLevel()],
+            Application.targetFrameRate, Shader.globalMaximumLOD, RenderSettings.fog ? "on" : "off");
         foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
         {
             if (source.isPlaying)

@@ -46,6 +46,17 @@ public class App : Singleton<App>
         StartCoroutine(_remoteConfig.Load());
     }
 
+    /// <summary>
+    /// The remote keys are fetched again each time the app comes back.
+    /// </summary>
+    private void OnApplicationPause(bool paused)
+    {
+        if (!paused)
+        {
+            StartCoroutine(_remoteConfig.Load());
+        }
+    }
+
     private void OnLevelWasLoaded(int level)
     {
         if (LevelLoaded != null)
