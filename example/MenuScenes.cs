@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -30,6 +31,7 @@ public static class MenuScenes
         Ui.Button("MoreCoins", topBar.transform, topBar, "MoreCoinsPressed");
         GameObject specialPack = (GameObject)Ui.Get(topBar, "_specialPack");
         Ui.Button("SpecialPack", specialPack.transform, topBar, "SpecialPackPressed");
+        ((UILabel)Ui.Get(topBar, "_specialPackTime")).transform.parent = specialPack.transform;
         specialPack.SetActive(false);
 
         InfoPopupScreen popup = Ui.Fill(Ui.Add<InfoPopupScreen>("InfoPopup", root.transform, false));
@@ -39,6 +41,7 @@ public static class MenuScenes
 
         StoreBoxScreen store = Ui.Fill(Ui.Add<StoreBoxScreen>("StoreBox", root.transform, false));
         Ui.Button("Back", store.transform, store, "BackPressed");
+        StoreBox(store);
 
         GameObject tips = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Tips"));
         tips.transform.parent = root.transform;
@@ -53,6 +56,56 @@ public static class MenuScenes
         GameObject button = (GameObject)Ui.Get(screen, buttonField);
         ((Component)Ui.Get(screen, labelField)).transform.parent = button.transform;
         button.AddComponent<UIButton>().onClick.Add(new EventDelegate(screen, method));
+    }
+
+    /// <summary>
+    /// The store box's contents: a card for each coin pack, a name and a buy button for each
+    /// airplane pack.
+    /// </summary>
+    private static void StoreBox(StoreBoxScreen store)
+    {
+        Transform coins = ((GameObject)Ui.Get(store, "_coins")).transform;
+        foreach (string name in new[] { "Small", "Medium", "Large" })
+        {
+            // CoinPackCard is internal to the game, as its first-commit file declares it.
+            MonoBehaviour card = (MonoBehaviour)Ui.Object("CoinPack" + name, coins).AddComponent(System.Type.GetType("CoinPackCard, Game"));
+            Ui.Set(card, "_coinPacks", Resources.Load<CoinsPackData>("CoinPacks/" + name));
+            Ui.Fill(card);
+            Ui.Button("Buy", card.transform, card, "Buy");
+        }
+        Transform packages = ((GameObject)Ui.Get(store, "_packages")).transform;
+        List<ItemPackData> packs = new List<ItemPackData>();
+        List<UILabel> names = new List<UILabel>();
+        List<BuyButton> buttons = new List<BuyButton>();
+        foreach (string name in new[] { "Starter", "Adventure" })
+        {
+            packs.Add(Resources.Load<ItemPackData>("Packs/" + name));
+            names.Add(Ui.Label(name, packages, ""));
+            buttons.Add(BuyButton(name + "Buy", packages));
+        }
+        Ui.Set(store, "_packs", packs);
+        Ui.Set(store, "_packNames", names);
+        Ui.Set(store, "_packButtons", buttons);
+    }
+
+    /// <summary>
+    /// A buy button: each price label inside the background it goes with, the offer's labels
+    /// inside the offer badge.
+    /// </summary>
+    private static BuyButton BuyButton(string name, Transform parent)
+    {
+        BuyButton buy = Ui.Fill(Ui.Add<BuyButton>(name, parent));
+        buy.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(buy, "ButtonPress"));
+        Move(buy, "_priceIap", "_iapBG");
+        Move(buy, "_price", "_softBG");
+        Move(buy, "_percentage", "_Offer");
+        Move(buy, "_originalPrice", "_Offer");
+        return buy;
+    }
+
+    private static void Move(MonoBehaviour screen, string field, string into)
+    {
+        ((Component)Ui.Get(screen, field)).transform.parent = ((GameObject)Ui.Get(screen, into)).transform;
     }
 
     private static UISprite Sprite(string name, Transform parent, string spriteName)
@@ -128,6 +181,21 @@ public static class MenuScenes
         Ui.Fill(briefing);
         Ui.Button("Accept", briefing.transform, briefing, "Accpet");
         Ui.Button("Close", briefing.transform, briefing, "Hide");
+        StarterPackScreen starter = Ui.Add<StarterPackScreen>("StarterPack", root, false);
+        Ui.Set(starter, "_pack", Resources.Load<ItemPackData>("Packs/Starter"));
+        Ui.Set(starter, "_name", Ui.Label("Name", starter.transform, ""));
+        Ui.Set(starter, "_buyButton", BuyButton("Buy", starter.transform));
+        Ui.Button("Close", starter.transform, starter, "Hide");
+
+        OneTimeOfferScreen offer = Ui.Add<OneTimeOfferScreen>("OneTimeOffer", root, false);
+        MissionBriefingAirplaneCard card = Ui.Fill(Ui.Add<MissionBriefingAirplaneCard>("Card", offer.transform));
+        Button(card, "_buySoftButton", "_priceSoftLabel", "OnButtonPress");
+        Button(card, "_buyIapButton", "_priceIapLabel", "OnButtonPress");
+        Move(card, "_offerPercentage", "_offer");
+        Ui.Set(offer, "_card", card);
+        Ui.Label("Was", offer.transform, "Before the offer:");
+        Ui.Fill(offer);
+        Ui.Button("Close", offer.transform, offer, "Close");
     }
 
     /// <summary>
@@ -171,9 +239,7 @@ public static class MenuScenes
         Transform root = Menu();
         AirplaneSelectUIController select = Ui.Add<AirplaneSelectUIController>("AirplaneSelect", root);
         Hangar(select);
-        BuyButton buy = Ui.Fill(Ui.Add<BuyButton>("BuyButton", select.transform));
-        buy.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(buy, "ButtonPress"));
-        Ui.Set(select, "_buyButton", buy);
+        Ui.Set(select, "_buyButton", BuyButton("BuyButton", select.transform));
 
         AirplaneButton item = Ui.Fill(Ui.Add<AirplaneButton>("AirplaneItem", select.transform, false));
         item.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(200f, 100f);

@@ -56,6 +56,7 @@ public static class Program
         Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), Environment.GetEnvironmentVariable("UNITY_PLATFORM") ?? "Android");
         SystemInfo.graphicsDeviceName = Environment.GetEnvironmentVariable("UNITY_GRAPHICS_DEVICE") ?? SystemInfo.graphicsDeviceName;
         SystemInfo.deviceModel = Environment.GetEnvironmentVariable("UNITY_DEVICE_MODEL") ?? SystemInfo.deviceModel;
+        Application.internetReachability = (NetworkReachability)Enum.Parse(typeof(NetworkReachability), Environment.GetEnvironmentVariable("UNITY_INTERNET") ?? "ReachableViaLocalAreaNetwork");
         _scene = "";
         MenuScenes.Register();
         LevelScenes.Register();

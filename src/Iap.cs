@@ -439,6 +439,7 @@ public class Iap: MonoBehaviour
 	private void IABQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 	{
 		_purchases = purchases;
+		_waitingProductList = false;
 		
 		if (!_receivedProductList)
 		{
@@ -457,7 +458,6 @@ public class Iap: MonoBehaviour
 			}
 			
 			_receivedProductList = true;
-			_waitingProductList = false;
 			
 			if (ProductListReceived != null)
 			{

@@ -1,6 +1,17 @@
-using System;
+using UnityEngine;
 
+/// <summary>
+/// A coin pack's store entry: each one bought adds Amount coins.
+/// </summary>
 public class SoftCurrencyStoreItem : StoreItem
 {
-    public int Amount { get { throw new NotImplementedException(); } }
+    [SerializeField] private int _amount;
+
+    public int Amount { get { return _amount; } }
+
+    public override bool Apply(int quantity)
+    {
+        App.User.SoftCurrency += _amount * quantity;
+        return true;
+    }
 }
