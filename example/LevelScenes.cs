@@ -8,7 +8,7 @@ public static class LevelScenes
 {
     public static readonly string[] Names =
     {
-        "R0L0", "R0L1", "R0L2", "R0L3", "R1FreeFlight", "R1L1", "R1L2", "R1L3", "R1L4", "R2L0", "R2L1", "R2L2", "R2L3",
+        "R0L1", "R0L2", "R0L3", "R1FreeFlight", "R1L1", "R1L2", "R1L3", "R1L4", "R2L0", "R2L1", "R2L2", "R2L3",
     };
 
     public static void Register()

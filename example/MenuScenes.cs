@@ -34,10 +34,7 @@ public static class MenuScenes
         ((UILabel)Ui.Get(topBar, "_specialPackTime")).transform.parent = specialPack.transform;
         specialPack.SetActive(false);
 
-        InfoPopupScreen popup = Ui.Fill(Ui.Add<InfoPopupScreen>("InfoPopup", root.transform, false));
-        Button(popup, "_buttonMiddle", "_middleButtonLabel", "ButtonPressed");
-        Button(popup, "_buttonLeft", "_leftButtonLabel", "CancelPressed");
-        Button(popup, "_buttonRight", "_rightButtonLabel", "ButtonPressed");
+        Popup(root.transform);
 
         StoreBoxScreen store = Ui.Fill(Ui.Add<StoreBoxScreen>("StoreBox", root.transform, false));
         Ui.Button("Back", store.transform, store, "BackPressed");
@@ -48,10 +45,18 @@ public static class MenuScenes
         return root.transform;
     }
 
+    public static void Popup(Transform root)
+    {
+        InfoPopupScreen popup = Ui.Fill(Ui.Add<InfoPopupScreen>("InfoPopup", root, false));
+        Button(popup, "_buttonMiddle", "_middleButtonLabel", "ButtonPressed");
+        Button(popup, "_buttonLeft", "_leftButtonLabel", "CancelPressed");
+        Button(popup, "_buttonRight", "_rightButtonLabel", "ButtonPressed");
+    }
+
     /// <summary>
     /// A button object of the screen, with its label moved under it, that calls the method.
     /// </summary>
-    private static void Button(MonoBehaviour screen, string buttonField, string labelField, string method)
+    public static void Button(MonoBehaviour screen, string buttonField, string labelField, string method)
     {
         GameObject button = (GameObject)Ui.Get(screen, buttonField);
         ((Component)Ui.Get(screen, labelField)).transform.parent = button.transform;
@@ -108,7 +113,7 @@ public static class MenuScenes
         ((Component)Ui.Get(screen, field)).transform.parent = ((GameObject)Ui.Get(screen, into)).transform;
     }
 
-    private static UISprite Sprite(string name, Transform parent, string spriteName)
+    public static UISprite Sprite(string name, Transform parent, string spriteName)
     {
         UISprite sprite = Ui.Add<UISprite>(name, parent);
         sprite.spriteName = spriteName;
@@ -181,6 +186,7 @@ public static class MenuScenes
         Ui.Fill(briefing);
         Ui.Button("Accept", briefing.transform, briefing, "Accpet");
         Ui.Button("Close", briefing.transform, briefing, "Hide");
+
         StarterPackScreen starter = Ui.Add<StarterPackScreen>("StarterPack", root, false);
         Ui.Set(starter, "_pack", Resources.Load<ItemPackData>("Packs/Starter"));
         Ui.Set(starter, "_name", Ui.Label("Name", starter.transform, ""));

@@ -60,6 +60,7 @@ public static class Program
         _scene = "";
         MenuScenes.Register();
         LevelScenes.Register();
+        FlightScenes.Register();
         App.GotoHome();
         Run(1f);
     }
@@ -225,7 +226,14 @@ public static class Program
     {
         int dot = target.LastIndexOf('.');
         UIProgressBar bar = (UIProgressBar)Ui.Get(Find(target.Substring(0, dot)), target.Substring(dot + 1));
-        bar.value = value;
+        if (bar.value != value)
+        {
+            bar.value = value;
+            return;
+        }
+        UIProgressBar.current = bar;
+        EventDelegate.Execute(bar.onChange);
+        UIProgressBar.current = null;
     }
 
     /// <summary>
@@ -251,6 +259,13 @@ public static class Program
                     ShowPanel(panel, text);
                 }
             }
+        }
+        foreach (Airplane airplane in UnityEngine.Object.FindObjectsOfType<Airplane>())
+        {
+            text.AppendFormat("airplane: {0}, {1:0} kt, {2:0} m up, heading {3:0}, at ({4:0}, {5:0}, {6:0}), throttle {7:0.00}{8}{9}\n",
+                airplane.GetCurrentState(), airplane.Aircraft.GetAirspeedKnots(), airplane.GetRelativeAltitude(), airplane.Heading,
+                airplane.Position.x, airplane.Position.y, airplane.Position.z, airplane.Throttle,
+                airplane.LandingGearEnabled ? ", gear down" : ", gear up", airplane.BrakesEnabled ? ", brakes on" : "");
         }
         foreach (HangarAirplane airplane in UnityEngine.Object.FindObjectsOfType<HangarAirplane>())
         {
@@ -301,7 +316,7 @@ public static class Program
             Color c = sprite.color;
             text.AppendFormat("  sprite {0} {1}\n", sprite.spriteName, c == Color.white ? "white" : c == Color.black ? "black" : c.ToString());
         }
-        if (label != null && !string.IsNullOrEmpty(label.text))
+        if (label != null && !string.IsNullOrEmpty(label.text) && label.alpha > 0.01f)
         {
             text.AppendFormat("  \"{0}\"\n", label.text);
         }

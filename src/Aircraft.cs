@@ -1,32 +1,55 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// The airplane's instruments and its follow camera.
+/// </summary>
 public class Aircraft : MonoBehaviour
 {
-    public AircraftCamera AircraftCamera { get { throw new NotImplementedException(); } }
+    [SerializeField] private AircraftCamera _aircraftCamera;
+
+    private Camera _sceneCamera;
+
+    public AircraftCamera AircraftCamera { get { return _aircraftCamera; } }
 
     public float GetAirspeedKnots()
     {
-        throw new NotImplementedException();
+        return GetComponent<Airplane>().Speed * Airplane.Knots;
     }
 
     public float GetRateOfClimbFPM()
     {
-        throw new NotImplementedException();
+        return GetComponent<Airplane>().VerticalSpeed * Conversions.MetersToFeet * 60f;
     }
 
     public float GetHeadingDegrees()
     {
-        throw new NotImplementedException();
+        return GetComponent<Airplane>().Heading;
     }
 
+    /// <summary>
+    /// From the scene's camera to the follow camera.
+    /// </summary>
     public void ChangeCamera()
     {
-        throw new NotImplementedException();
+        Camera follow = _aircraftCamera.GetComponent<Camera>();
+        Camera main = Camera.main;
+        if (main != null && main != follow)
+        {
+            _sceneCamera = main;
+            main.enabled = false;
+        }
+        follow.enabled = true;
     }
 
+    /// <summary>
+    /// Back to the scene's camera.
+    /// </summary>
     public void DisableAllCameras()
     {
-        throw new NotImplementedException();
+        _aircraftCamera.GetComponent<Camera>().enabled = false;
+        if (_sceneCamera != null)
+        {
+            _sceneCamera.enabled = true;
+        }
     }
 }

@@ -1,60 +1,97 @@
-using System;
 using UnityEngine;
 
-public class AirplaneController : MonoBehaviour
+/// <summary>
+/// Passes the HUD's throttle, rudder, brakes, gear and engines to the airplane; the kinds differ
+/// in how they steer.
+/// </summary>
+[RequireComponent(typeof(Airplane))]
+public abstract class AirplaneController : MonoBehaviour
 {
+    protected Airplane _airplane;
+    protected Vector3 _calibration;
+    private bool _paused;
+
+    private void Awake()
+    {
+        _airplane = GetComponent<Airplane>();
+        Calibrate();
+    }
+
+    private void Update()
+    {
+        if (!_paused)
+        {
+            Steer();
+        }
+    }
+
+    /// <summary>
+    /// Sets the airplane's pitch and roll from the player's input.
+    /// </summary>
+    protected abstract void Steer();
+
+    /// <summary>
+    /// The device's tilt from the attitude saved by Calibrate, scaled and clamped to -1..1.
+    /// </summary>
+    protected void Tilt(float sensitivity)
+    {
+        Vector3 tilt = Input.acceleration - _calibration;
+        _airplane.Pitch = Mathf.Clamp(tilt.y * sensitivity, -1f, 1f);
+        _airplane.Roll = Mathf.Clamp(tilt.x * sensitivity, -1f, 1f);
+    }
+
     public void SetThrottle(float value)
     {
-        throw new NotImplementedException();
+        _airplane.Throttle = value;
     }
 
     public void SetRudder(float value)
     {
-        throw new NotImplementedException();
+        _airplane.Rudder = value;
     }
 
     public void StartEngines()
     {
-        throw new NotImplementedException();
+        _airplane.StartEngines();
     }
 
     public void StopEngines()
     {
-        throw new NotImplementedException();
+        _airplane.StopEngines();
     }
 
     public void ActivateWheelsBrake()
     {
-        throw new NotImplementedException();
+        _airplane.SetBrakes(true);
     }
 
     public void ReleaseWheelsBrake()
     {
-        throw new NotImplementedException();
+        _airplane.SetBrakes(false);
     }
 
     public void OpenLandingGear()
     {
-        throw new NotImplementedException();
+        _airplane.SetLandingGear(true);
     }
 
     public void CloseLandingGear()
     {
-        throw new NotImplementedException();
+        _airplane.SetLandingGear(false);
     }
 
     public void Calibrate()
     {
-        throw new NotImplementedException();
+        _calibration = Input.acceleration;
     }
 
     public void Pause()
     {
-        throw new NotImplementedException();
+        _paused = true;
     }
 
     public void Resume()
     {
-        throw new NotImplementedException();
+        _paused = false;
     }
 }

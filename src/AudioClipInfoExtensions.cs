@@ -1,10 +1,9 @@
-using System;
 using UnityEngine;
 
 public static class AudioClipInfoExtensions
 {
     public static void PlayOneShot(this AudioSource source, AudioClipInfo clip)
     {
-        throw new NotImplementedException();
+        source.PlayOneShot(clip.Clip, clip.Volume);
     }
 }

@@ -172,8 +172,7 @@ public class HudScreen : UIScreen
 		// Floored and zero-padded to four digits: 87.9 shows as "0087"; values of 10000 or more
 		// show all their digits.
 		_speed.text = string.Format("{0:0000}", Mathf.FloorToInt(speed));
-		// The altitude controller is fed twice the altitude.
-		_altitudeUIController.SetInfo(altitude * 2);
+		_altitudeUIController.SetInfo(altitude);
 		
 		if(_rateofClimb != null)
 			_rateofClimb.text = string.Format("{0:0000}", Mathf.FloorToInt(rateofClimb));

@@ -99,7 +99,7 @@ public class LevelController : MonoBehaviour
 		_missionCompleteScreen.EventContinue += MissionContinue;
 		_missionFailScreen.EventContinue += ExitMission;
 		_missionFailScreen.EventRestartMission += RestartMission;
-		_missionFailScreen.EventRetryMission += RetryMission;
+		_missionFailScreen.EventRetryMission += RetryMissionFaded;
 		
 		_checkpointController.OnEnterCheckpoint += OnEnterCheckpoint;
 
@@ -271,7 +271,7 @@ public class LevelController : MonoBehaviour
 		_missionCompleteScreen.EventContinue -= MissionContinue;
 		_missionFailScreen.EventContinue -= ExitMission;
 		_missionFailScreen.EventRestartMission -= RestartMission;
-		_missionFailScreen.EventRetryMission -= RetryMission;
+		_missionFailScreen.EventRetryMission -= RetryMissionFaded;
 		
 		if (_missionController != null)
 		{
@@ -1342,6 +1342,11 @@ public class LevelController : MonoBehaviour
 			Analytics.RespawnAirplaneFreeFlight(_freeFlightController.GetObjective());
 		}
 		
+	}
+	
+	void RetryMissionFaded()
+	{
+		StartCoroutine(RetryMissionFade());
 	}
 	
 	IEnumerator RetryMissionFade()

@@ -2,8 +2,28 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Runs a mission's objectives in order, with the mission's timer, and says what happens.
+/// </summary>
 public class MissionController : MonoBehaviour
 {
+    [SerializeField] private Transform _overviewCameraPosition;
+    [SerializeField] private Transform _airplaneSpawnPoint;
+    [SerializeField] private AirplaneStartState _airplaneStart;
+    [SerializeField] private Transform _endCutseneCameraPosition;
+    [SerializeField] private Transform _endCutseneStartPosition;
+    [SerializeField] private Transform _endCutseneEndPosition;
+    [SerializeField] private bool _isTimedMission;
+    [SerializeField] private float _missionTime;
+    [SerializeField] private int _radarViewScale = 1;
+    [SerializeField] private bool _isRace;
+    [SerializeField] private bool _isWingWalking;
+    [SerializeField] private float _maxWingAngle = 45f;
+
+    private Airplane _airplane;
+    private List<MissionObjective> _objectives;
+    private int _current = -1;
+
     public event Action EventMissionCompleted;
     public event Action<MissionObjective, MissionObjective> EventObjectiveCompleted;
     public event Action<MissionObjective> EventObjectiveStarted;
@@ -14,53 +34,129 @@ public class MissionController : MonoBehaviour
     public event Action<int> EventChangedRacePosition;
     public event Action EventObjectiveFailWing;
 
-    public bool IsRace { get { throw new NotImplementedException(); } }
+    public bool IsRace { get { return _isRace; } }
 
-    public bool IsWingWalking { get { throw new NotImplementedException(); } }
+    public bool IsWingWalking { get { return _isWingWalking; } }
 
-    public bool IsTimedMission { get { throw new NotImplementedException(); } }
+    public bool IsTimedMission { get { return _isTimedMission; } }
 
-    public float RemaningTime
+    public float RemaningTime { get; set; }
+
+    public float MaxWingAngle { get { return _maxWingAngle; } }
+
+    public int RadarViewScale { get { return _radarViewScale; } }
+
+    /// <summary>
+    /// The child objectives in order of their number.
+    /// </summary>
+    public List<MissionObjective> Objectives
     {
-        get { throw new NotImplementedException(); }
-        set { throw new NotImplementedException(); }
+        get
+        {
+            if (_objectives == null)
+            {
+                _objectives = new List<MissionObjective>(GetComponentsInChildren<MissionObjective>(true));
+                _objectives.Sort((a, b) => a.Number.CompareTo(b.Number));
+            }
+            return _objectives;
+        }
     }
 
-    public float MaxWingAngle { get { throw new NotImplementedException(); } }
+    public Transform OverviewCameraPosition { get { return _overviewCameraPosition; } }
 
-    public int RadarViewScale { get { throw new NotImplementedException(); } }
+    public Transform AirplaneSpawnPoint { get { return _airplaneSpawnPoint; } }
 
-    public List<MissionObjective> Objectives { get { throw new NotImplementedException(); } }
+    /// <summary>Null when the mission starts on the ground.</summary>
+    public AirplaneStartState AirplaneStart { get { return _airplaneStart; } }
 
-    public Transform OverviewCameraPosition { get { throw new NotImplementedException(); } }
+    /// <summary>Null when the mission has no end cutscene.</summary>
+    public Transform EndCutseneCameraPosition { get { return _endCutseneCameraPosition; } }
 
-    public Transform AirplaneSpawnPoint { get { throw new NotImplementedException(); } }
+    public Transform EndCutseneStartPosition { get { return _endCutseneStartPosition; } }
 
-    public AirplaneStartState AirplaneStart { get { throw new NotImplementedException(); } }
-
-    public Transform EndCutseneCameraPosition { get { throw new NotImplementedException(); } }
-
-    public Transform EndCutseneStartPosition { get { throw new NotImplementedException(); } }
-
-    public Transform EndCutseneEndPosition { get { throw new NotImplementedException(); } }
+    public Transform EndCutseneEndPosition { get { return _endCutseneEndPosition; } }
 
     public void Init(Airplane airplane)
     {
-        throw new NotImplementedException();
+        _airplane = airplane;
+        foreach (MissionObjective objective in Objectives)
+        {
+            objective.Init(this, airplane);
+        }
     }
 
     public void StartMission()
     {
-        throw new NotImplementedException();
+        RemaningTime = _missionTime;
+        StartObjective(0);
     }
 
     public MissionObjective GetFirstObjective()
     {
-        throw new NotImplementedException();
+        return Objectives[0];
     }
 
     public MissionObjective GetLastObjective()
     {
-        throw new NotImplementedException();
+        return Objectives[Objectives.Count - 1];
+    }
+
+    private void StartObjective(int index)
+    {
+        _current = index;
+        _objectives[index].Activate();
+        if (EventObjectiveStarted != null)
+        {
+            EventObjectiveStarted(_objectives[index]);
+        }
+    }
+
+    public void ObjectiveCompleted(MissionObjective objective)
+    {
+        int index = _objectives.IndexOf(objective);
+        MissionObjective next = index + 1 < _objectives.Count ? _objectives[index + 1] : null;
+        if (objective.IsEngineFail)
+        {
+            _airplane.StopEngines();
+        }
+        if (EventObjectiveCompleted != null)
+        {
+            EventObjectiveCompleted(objective, next);
+        }
+        if (next != null)
+        {
+            StartObjective(index + 1);
+            return;
+        }
+        _current = -1;
+        if (EventMissionCompleted != null)
+        {
+            EventMissionCompleted();
+        }
+    }
+
+    public void ObjectiveTimedOut(MissionObjective objective)
+    {
+        if (EventObjectiveTimeOut != null)
+        {
+            EventObjectiveTimeOut(objective);
+        }
+    }
+
+    /// <summary>
+    /// The mission's timer runs while an objective is under way; it tells once when it runs out,
+    /// and again only after a retry has given it time back.
+    /// </summary>
+    private void Update()
+    {
+        if (_current < 0 || !_isTimedMission || RemaningTime <= 0f)
+        {
+            return;
+        }
+        RemaningTime -= GameTime.DeltaTime;
+        if (RemaningTime <= 0f && EventMissionTimeOut != null)
+        {
+            EventMissionTimeOut();
+        }
     }
 }

@@ -1,50 +1,78 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// One step of a mission. The mission controller activates the objectives in order; an objective
+/// completes itself, and a timed one tells the controller when its time runs out.
+/// </summary>
 public class MissionObjective : MonoBehaviour
 {
+    [SerializeField] private int _number;
+    [SerializeField] private string _description;
+    [SerializeField] private List<RadioMsg> _radioMessages;
+    [SerializeField] private bool _isTimedObjective;
+    [SerializeField] private float _time;
+    [SerializeField] private bool _isProgressMission;
+    [SerializeField] private bool _isEngineFail;
+
     protected Airplane _airplane;
+    private MissionController _controller;
 
-    public bool Active { get { throw new NotImplementedException(); } }
+    public bool Active { get; private set; }
 
-    public bool Completed { get { throw new NotImplementedException(); } }
+    public bool Completed { get; private set; }
 
-    public int Number { get { throw new NotImplementedException(); } }
+    public int Number { get { return _number; } }
 
-    public string Description { get { throw new NotImplementedException(); } }
+    public string Description { get { return _description; } }
 
-    public List<RadioMsg> RadioMessages { get { throw new NotImplementedException(); } }
+    public List<RadioMsg> RadioMessages { get { return _radioMessages; } }
 
-    public bool IsTimedObjective { get { throw new NotImplementedException(); } }
+    public bool IsTimedObjective { get { return _isTimedObjective; } }
 
-    public float RemaningTime
+    public float RemaningTime { get; set; }
+
+    public bool IsProgressMission { get { return _isProgressMission; } }
+
+    /// <summary>The engine fails once this objective is completed.</summary>
+    public bool IsEngineFail { get { return _isEngineFail; } }
+
+    public void Init(MissionController controller, Airplane airplane)
     {
-        get { throw new NotImplementedException(); }
-        set { throw new NotImplementedException(); }
+        _controller = controller;
+        _airplane = airplane;
     }
 
-    public bool IsProgressMission { get { throw new NotImplementedException(); } }
-
-    public bool IsEngineFail { get { throw new NotImplementedException(); } }
-
-    public float GetProgress()
+    /// <summary>
+    /// How much of the objective is done, 0..1.
+    /// </summary>
+    public virtual float GetProgress()
     {
-        throw new NotImplementedException();
+        return Completed ? 1f : 0f;
     }
 
     public virtual void Activate()
     {
-        throw new NotImplementedException();
+        Active = true;
+        RemaningTime = _time;
     }
 
     protected virtual void Update()
     {
-        throw new NotImplementedException();
+        if (Active && _isTimedObjective && RemaningTime > 0f)
+        {
+            RemaningTime -= GameTime.DeltaTime;
+            if (RemaningTime <= 0f)
+            {
+                _controller.ObjectiveTimedOut(this);
+            }
+        }
     }
 
     protected void NotifyCompleted()
     {
-        throw new NotImplementedException();
+        Active = false;
+        Completed = true;
+        _controller.ObjectiveCompleted(this);
     }
 }

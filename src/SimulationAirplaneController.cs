@@ -1,3 +1,10 @@
+/// <summary>
+/// Sharper tilt steering.
+/// </summary>
 public class SimulationAirplaneController : AirplaneController
 {
+    protected override void Steer()
+    {
+        Tilt(4f);
+    }
 }

@@ -1,11 +1,15 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// Marks an object that the radar shows, with what it shows it as.
+/// </summary>
 public class VisibleOnRadar : MonoBehaviour
 {
+    [SerializeField] private MissionRadar.ItemState _state = MissionRadar.ItemState.Coin;
+
     public MissionRadar.ItemState State
     {
-        get { throw new NotImplementedException(); }
-        set { throw new NotImplementedException(); }
+        get { return _state; }
+        set { _state = value; }
     }
 }
