@@ -16,12 +16,6 @@ public class UIProgressBar : MonoBehaviour
     [SerializeField] protected UIWidget mFG;
     [SerializeField] protected float mValue = 1f;
 
-    public UIWidget foregroundWidget
-    {
-        get { return mFG; }
-        set { mFG = value; ForceUpdate(); }
-    }
-
     public float value
     {
         get

@@ -15,12 +15,6 @@ public abstract class UITweener : MonoBehaviour
     private float mFactor;
     private float mDirection = 1f;
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
     void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
@@ -53,11 +47,6 @@ public abstract class UITweener : MonoBehaviour
     public void PlayForward()
     {
         Play(true);
-    }
-
-    public void PlayReverse()
-    {
-        Play(false);
     }
 
     // Applies the tweened value for a factor between 0 and 1.

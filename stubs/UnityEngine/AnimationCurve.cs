@@ -39,33 +39,9 @@ namespace UnityEngine
             }
         }
 
-        public int length
-        {
-            get { return keys == null ? 0 : keys.Length; }
-        }
-
-        // Like Unity: returns -1 when a key already exists at that time.
-        public int AddKey(float time, float value)
-        {
-            int count = length;
-            int index = 0;
-            while (index < count && keys[index].time < time)
-                index++;
-            if (index < count && keys[index].time == time)
-                return -1;
-            Keyframe[] result = new Keyframe[count + 1];
-            if (index > 0)
-                Array.Copy(keys, 0, result, 0, index);
-            result[index] = new Keyframe(time, value);
-            if (count > index)
-                Array.Copy(keys, index, result, index + 1, count - index);
-            keys = result;
-            return index;
-        }
-
         public float Evaluate(float time)
         {
-            int count = length;
+            int count = keys.Length;
             if (count == 0)
                 return 0f;
             if (time <= keys[0].time)
@@ -87,17 +63,6 @@ namespace UnityEngine
             return keys[count - 1].value;
         }
 
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd)
-                return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
-
         // Unity gives flat tangents here; this stand-in evaluates linearly between the two keys.
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return Linear(timeStart, valueStart, timeEnd, valueEnd);
-        }
     }
 }

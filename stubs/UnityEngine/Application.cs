@@ -39,11 +39,6 @@ namespace UnityEngine
             Reset(null);
         }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
         public static string persistentDataPath
         {
             get

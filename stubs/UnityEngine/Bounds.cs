@@ -54,17 +54,6 @@ namespace UnityEngine
                 && lo.z <= ohi.z && hi.z >= olo.z;
         }
 
-        public void Encapsulate(Vector3 point)
-        {
-            SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-        }
-
-        public void Encapsulate(Bounds bounds)
-        {
-            Encapsulate(bounds.center - bounds.extents);
-            Encapsulate(bounds.center + bounds.extents);
-        }
-
         private void SetMinMax(Vector3 lo, Vector3 hi)
         {
             m_Extents = (hi - lo) * 0.5f;

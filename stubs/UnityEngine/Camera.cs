@@ -5,10 +5,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         [SerializeField] private float _fieldOfView = 60f;
-        [SerializeField] private float _farClipPlane = 1000f;
 
-        public float fieldOfView { get { return _fieldOfView; } set { _fieldOfView = value; } }
-        public float farClipPlane { get { return _farClipPlane; } set { _farClipPlane = value; } }
         public bool layerCullSpherical { get; set; }
         public float[] layerCullDistances { get; set; }
 

@@ -10,11 +10,6 @@ namespace UnityEngine
             Write("", message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Write("warning: ", message);
-        }
-
         public static void LogError(object message)
         {
             Host.Errors.Add(Convert.ToString(message));

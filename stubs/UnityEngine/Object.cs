@@ -27,11 +27,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID()
-        {
-            return _instanceId;
-        }
-
         internal static bool IsNull(Object o)
         {
             return (object)o == null || o.destroyed;

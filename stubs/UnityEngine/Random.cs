@@ -18,15 +18,9 @@ namespace UnityEngine
             }
         }
 
-        // 0..1 with both ends reachable, like Unity.
-        public static float value
-        {
-            get { return s_Rng.Next(0, 0x1000001) / 16777216f; }
-        }
-
         public static float Range(float min, float max)
         {
-            return min + (max - min) * value;
+            return min + (max - min) * (float)s_Rng.NextDouble();
         }
 
         public static int Range(int min, int max)
@@ -41,40 +35,11 @@ namespace UnityEngine
             get
             {
                 float angle = (float)(s_Rng.NextDouble() * 2.0 * Math.PI);
-                float radius = (float)Math.Sqrt(value);
+                float radius = (float)Math.Sqrt(s_Rng.NextDouble());
                 return new Vector2((float)Math.Cos(angle) * radius, (float)Math.Sin(angle) * radius);
             }
         }
 
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f);
-                float angle = (float)(s_Rng.NextDouble() * 2.0 * Math.PI);
-                float r = (float)Math.Sqrt(Math.Max(0f, 1f - z * z));
-                return new Vector3((float)Math.Cos(angle) * r, (float)Math.Sin(angle) * r, z);
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get { return onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0); }
-        }
-
         // Uniformly distributed unit quaternion (Shoemake's method).
-        public static Quaternion rotation
-        {
-            get
-            {
-                double u1 = s_Rng.NextDouble();
-                double u2 = s_Rng.NextDouble() * 2.0 * Math.PI;
-                double u3 = s_Rng.NextDouble() * 2.0 * Math.PI;
-                double a = Math.Sqrt(1.0 - u1);
-                double b = Math.Sqrt(u1);
-                return new Quaternion((float)(a * Math.Sin(u2)), (float)(a * Math.Cos(u2)),
-                                      (float)(b * Math.Sin(u3)), (float)(b * Math.Cos(u3)));
-            }
-        }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
         public static int width { get; set; }
         public static int height { get; set; }
         public static float dpi { get; set; }
-        public static int sleepTimeout { get; set; }
 
         static Screen()
         {

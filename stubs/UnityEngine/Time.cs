@@ -10,7 +10,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime = 0.02f;
 
         public static float realtimeSinceStartup
         {
