@@ -91,7 +91,7 @@ public static class Program
                 Host.SendApplicationPause(true);
                 foreach (GameNotificationServices.GameNotification n in GameNotificationServices.Scheduled)
                 {
-                    Console.WriteLine("notification " + n);
+                    Console.WriteLine(n);
                 }
                 break;
             case "resume":
