@@ -1,7 +1,9 @@
-using System;
 using UnityEngine;
 
+// A level that streams its scenery: it holds the level's grid of regions.
 public class SpacePartition : MonoBehaviour
 {
-    public SpaceSubdivisionData SubdivisionData { get { throw new NotImplementedException(); } }
+    [SerializeField] private SpaceSubdivisionData _subdivisionData;
+
+    public SpaceSubdivisionData SubdivisionData { get { return _subdivisionData; } }
 }
