@@ -28,6 +28,7 @@ public static class FlightScenes
             .Set("_airplaneStates", new[] { Airplane.State.Landed });
         Checkpoint(new Vector3(0f, 60f, 1200f), 1);
         Checkpoint(new Vector3(0f, 120f, 2700f), 2);
+        Ui.Add<SpacePartition>("Scenery", null).Set("_subdivisionData", Resources.Load<SpaceSubdivisionData>("Scenery/R0L0"));
     }
 
     private static T Set<T>(this T component, string field, object value) where T : Component

@@ -273,6 +273,7 @@ public static class Program
             text.AppendFormat("hangar: {0}, camera at {1:0.0} m ({2}..{3})\n", airplane.name.Replace("(Clone)", ""),
                 camera.Distance, camera.DistanceMin, camera.DistanceMax);
         }
+        if (UnityEngine.Object.FindObjectOfType<SpacePartition>() != null) text.AppendFormat("scenery: {0} streamed\n", SceneGameObjectPool.Pool.Count);
         text.AppendFormat("quality: {0}, {1} fps, shader LOD {2}, fog {3}\n", QualitySettings.names[QualitySettings.GetQualityLevel()],
             Application.targetFrameRate, Shader.globalMaximumLOD, RenderSettings.fog ? "on" : "off");
         foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
