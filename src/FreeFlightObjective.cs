@@ -2,80 +2,122 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class FreeFlightObjective
+/// <summary>
+/// A mission taken at a free-flight spot: an optional progress count (passengers boarded and
+/// delivered), an optional time limit, its reward and radio messages, and where the radar points.
+/// </summary>
+public abstract class FreeFlightObjective
 {
     protected MissionSpot _currentMissionSpot;
 
-    public FreeFlightObjective(MissionSpot currentSpot, int progressTotal, Texture2D icon)
+    /// <summary>
+    /// Seconds to finish in; zero has no limit.
+    /// </summary>
+    protected float _timeLimit;
+
+    private readonly Texture2D _icon;
+    private readonly bool _isProgressMission;
+    private readonly int _progressTotal;
+    private int _progressPartial;
+    private float _remainingTime;
+
+    public event Action<FreeFlightObjective> EventCompleted;
+    public event Action<FreeFlightObjective> EventTimeOut;
+    public event Action<int, int> EventProgress;
+    public event Action<int> EventProgressPrepare;
+
+    public FreeFlightObjective(MissionSpot currentSpot, int progressTotal, Texture2D icon) : this(currentSpot, icon)
     {
-        throw new NotImplementedException();
+        _isProgressMission = true;
+        _progressTotal = progressTotal;
     }
 
     public FreeFlightObjective(MissionSpot currentSpot, Texture2D icon)
     {
-        throw new NotImplementedException();
+        _currentMissionSpot = currentSpot;
+        _icon = icon;
     }
 
-    public MissionSpot MissionSpot { get { throw new NotImplementedException(); } }
+    public MissionSpot MissionSpot { get { return _currentMissionSpot; } }
 
-    public bool IsProgressMission { get { throw new NotImplementedException(); } }
+    public bool IsProgressMission { get { return _isProgressMission; } }
 
-    public int ProgressTotal { get { throw new NotImplementedException(); } }
+    public int ProgressTotal { get { return _progressTotal; } }
 
-    public int ProgressPartial { get { throw new NotImplementedException(); } }
+    public int ProgressPartial { get { return _progressPartial; } }
+
+    public Texture2D Icon { get { return _icon; } }
 
     protected void ProgressPrepare(int amount)
     {
-        throw new NotImplementedException();
+        if (EventProgressPrepare != null)
+        {
+            EventProgressPrepare(amount);
+        }
     }
 
+    /// <summary>
+    /// Reaching the total completes the objective.
+    /// </summary>
     protected void SetProgress(int partial)
     {
-        throw new NotImplementedException();
+        _progressPartial = Mathf.Min(partial, _progressTotal);
+        if (EventProgress != null)
+        {
+            EventProgress(_progressPartial, _progressTotal);
+        }
+        if (_progressPartial == _progressTotal)
+        {
+            NotifyCompleted();
+        }
     }
 
     protected void NotifyCompleted()
     {
-        throw new NotImplementedException();
+        if (EventCompleted != null)
+        {
+            EventCompleted(this);
+        }
     }
 
+    /// <summary>
+    /// The spot it was taken at keeps its mission type while it runs.
+    /// </summary>
     public virtual void Start()
     {
-        throw new NotImplementedException();
+        _progressPartial = 0;
+        _remainingTime = _timeLimit;
+        _currentMissionSpot.ObjectiveStarted();
     }
 
     public virtual void Stop()
     {
-        throw new NotImplementedException();
+        _currentMissionSpot.ObjectiveStopped();
+    }
+
+    /// <summary>
+    /// Counts the time limit down, if there is one; running out raises EventTimeOut.
+    /// </summary>
+    public void UpdateTime(float deltaTime)
+    {
+        if (_timeLimit > 0f && (_remainingTime -= deltaTime) <= 0f && EventTimeOut != null)
+        {
+            EventTimeOut(this);
+        }
     }
 
     public virtual bool IsAirplaneAble()
     {
-        throw new NotImplementedException();
+        return true;
     }
 
-    public virtual int GetReward()
-    {
-        throw new NotImplementedException();
-    }
+    public abstract int GetReward();
 
-    public virtual string GetDescription()
-    {
-        throw new NotImplementedException();
-    }
+    public abstract string GetDescription();
 
-    public virtual List<RadioMsg> RadioMessages()
-    {
-        throw new NotImplementedException();
-    }
+    public abstract List<RadioMsg> RadioMessages();
 
-    public virtual float GetTravelDistance()
-    {
-        throw new NotImplementedException();
-    }
+    public abstract float GetTravelDistance();
 
-    public virtual Vector3 MapPosition()
-    {
-        throw new NotImplementedException();
-    }
+    public abstract Vector3 MapPosition();
 }

@@ -1,21 +1,50 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// A place that a free-flight objective turns on: while active, the airplane entering its trigger
+/// raises EnterAreaEvent.
+/// </summary>
 public class MissionArea : MonoBehaviour
 {
     public event Action<MissionArea, GameObject> EnterAreaEvent;
 
-    public string SituationDescription { get { throw new NotImplementedException(); } }
+    [SerializeField]
+    private string _situationDescription;
 
-    protected int CollisionMask { get { throw new NotImplementedException(); } }
+    private readonly string AirplanecolliderTag = "AirplaneBody";
+
+    /// <summary>
+    /// The layers that count as the ground under the area.
+    /// </summary>
+    [SerializeField]
+    private int _collisionMask = Physics.DefaultRaycastLayers;
+
+    public string SituationDescription
+    {
+        get { return _situationDescription; }
+    }
+
+    protected int CollisionMask
+    {
+        get { return _collisionMask; }
+    }
 
     public virtual void Activate()
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(true);
     }
 
     public virtual void Deactivate()
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(false);
+    }
+
+    void OnTriggerEnter(Collider collider)
+    {
+        if (collider.CompareTag(AirplanecolliderTag) && EnterAreaEvent != null)
+        {
+            EnterAreaEvent(this, collider.gameObject);
+        }
     }
 }
