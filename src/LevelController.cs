@@ -1364,7 +1364,7 @@ public class LevelController : MonoBehaviour
 	void OnEnterCheckpoint()
 	{
 		_hudScreen.ShowCheckPoint();
-		if (_missionController.IsTimedMission)
+		if (_missionController != null && _missionController.IsTimedMission)
 		{
 			_currentMissionSavedRemaningTime = _missionController.RemaningTime;
 		}
