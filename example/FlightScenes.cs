@@ -31,7 +31,7 @@ public static class FlightScenes
         Ui.Add<SpacePartition>("Scenery", null).Set("_subdivisionData", Resources.Load<SpaceSubdivisionData>("Scenery/R0L0"));
     }
 
-    private static T Set<T>(this T component, string field, object value) where T : Component
+    public static T Set<T>(this T component, string field, object value) where T : Component
     {
         Ui.Set(component, field, value);
         return component;

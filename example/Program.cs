@@ -59,7 +59,7 @@ public static class Program
         Application.internetReachability = (NetworkReachability)Enum.Parse(typeof(NetworkReachability), Environment.GetEnvironmentVariable("UNITY_INTERNET") ?? "ReachableViaLocalAreaNetwork");
         _scene = "";
         MenuScenes.Register();
-        LevelScenes.Register();
+        MissionScenes.Register();
         FlightScenes.Register();
         App.GotoHome();
         Run(1f);

@@ -287,10 +287,11 @@ public class Airplane : MonoBehaviour
         {
             return;
         }
-        // The speed follows the pull; a glider has none and slows little.
-        float thrust = _engineOn && !_data.IsGlider ? Throttle : 0f;
-        float drag = _data.IsGlider ? 0.02f : 0.25f;
-        _speed += ((thrust * MaxSpeed - _speed) * drag - Gravity * Mathf.Sin(_pitch * Mathf.Deg2Rad) * 0.5f) * dt;
+        // The speed follows the pull; with less pull (a glider has none) it slows little in the
+        // air, and fast on the ground.
+        float pull = _engineOn && !_data.IsGlider ? Throttle * MaxSpeed : 0f;
+        float rate = _grounded || pull > _speed ? 0.25f : 0.02f;
+        _speed += ((pull - _speed) * rate - Gravity * Mathf.Sin(_pitch * Mathf.Deg2Rad) * 0.5f) * dt;
         if (_grounded)
         {
             RollOnGround(dt);

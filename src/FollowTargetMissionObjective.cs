@@ -1,15 +1,41 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// Follow a plane along its track within the distances; done when it reaches the track's end.
+/// </summary>
 public class FollowTargetMissionObjective : MissionObjective
 {
-    public Transform Target { get { throw new NotImplementedException(); } }
+    [SerializeField] private FollowTrackAI _target;
+    [SerializeField] private float _minDistance = 50f;
+    [SerializeField] private float _maxDistance = 800f;
+    [SerializeField] private float _toleranceNear = 5f;
+    [SerializeField] private float _toleranceFar = 10f;
 
-    public float MinDistance { get { throw new NotImplementedException(); } }
+    public Transform Target { get { return _target.transform; } }
 
-    public float MaxDistance { get { throw new NotImplementedException(); } }
+    public float MinDistance { get { return _minDistance; } }
 
-    public float ToleranceNear { get { throw new NotImplementedException(); } }
+    public float MaxDistance { get { return _maxDistance; } }
 
-    public float ToleranceFar { get { throw new NotImplementedException(); } }
+    public float ToleranceNear { get { return _toleranceNear; } }
+
+    public float ToleranceFar { get { return _toleranceFar; } }
+
+    /// <summary>
+    /// The target sets off when the objective starts.
+    /// </summary>
+    public override void Activate()
+    {
+        base.Activate();
+        _target.Resume();
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+        if (Active && _target.Finished)
+        {
+            NotifyCompleted();
+        }
+    }
 }

@@ -1219,7 +1219,7 @@ public class LevelController : MonoBehaviour
 			str += position.ToString() +"th";
 		}
 		
-		str +="place\nFinish in 1st place to complete this mission.";
+		str +=" place\nFinish in 1st place to complete this mission.";
 		
 		ShowMissionFail(str);			
 	}

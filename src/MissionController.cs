@@ -23,6 +23,9 @@ public class MissionController : MonoBehaviour
     private Airplane _airplane;
     private List<MissionObjective> _objectives;
     private int _current = -1;
+    private FollowTrackAI[] _racers;
+    private int _racePosition;
+    private bool _wingOver;
 
     public event Action EventMissionCompleted;
     public event Action<MissionObjective, MissionObjective> EventObjectiveCompleted;
@@ -83,12 +86,56 @@ public class MissionController : MonoBehaviour
         {
             objective.Init(this, airplane);
         }
+        foreach (CollectableStar star in FindObjectsOfType<CollectableStar>())
+        {
+            star.EventCollected += StarCollected;
+        }
     }
 
+    /// <summary>
+    /// In a race the racers set off with the player.
+    /// </summary>
     public void StartMission()
     {
         RemaningTime = _missionTime;
+        _racers = _isRace ? FindObjectsOfType<FollowTrackAI>() : new FollowTrackAI[0];
+        foreach (FollowTrackAI racer in _racers)
+        {
+            racer.Resume();
+        }
         StartObjective(0);
+    }
+
+    private void StarCollected(CollectableStar star)
+    {
+        if (EventStarCollected != null)
+        {
+            EventStarCollected(star);
+        }
+    }
+
+    /// <summary>
+    /// 1 plus the racers with less of the course left than the player, who has to pass the
+    /// remaining objectives in turn.
+    /// </summary>
+    private int RacePosition()
+    {
+        float left = 0f;
+        Vector3 from = _airplane.Position;
+        for (int i = Math.Max(_current, 0); i < _objectives.Count; i++)
+        {
+            left += Vector3.Distance(from, _objectives[i].transform.position);
+            from = _objectives[i].transform.position;
+        }
+        int position = 1;
+        foreach (FollowTrackAI racer in _racers)
+        {
+            if (racer.RemainingDistance < left)
+            {
+                position++;
+            }
+        }
+        return position;
     }
 
     public MissionObjective GetFirstObjective()
@@ -128,8 +175,17 @@ public class MissionController : MonoBehaviour
             StartObjective(index + 1);
             return;
         }
+        // A race is won only in first place.
+        int position = _isRace ? RacePosition() : 1;
         _current = -1;
-        if (EventMissionCompleted != null)
+        if (position > 1)
+        {
+            if (EventObjectiveFailRace != null)
+            {
+                EventObjectiveFailRace(position);
+            }
+        }
+        else if (EventMissionCompleted != null)
         {
             EventMissionCompleted();
         }
@@ -144,19 +200,40 @@ public class MissionController : MonoBehaviour
     }
 
     /// <summary>
-    /// The mission's timer runs while an objective is under way; it tells once when it runs out,
-    /// and again only after a retry has given it time back.
+    /// While an objective is under way: the mission's timer tells once when it runs out, and
+    /// again only after a retry has given it time back; the race position tells when it changes;
+    /// the wing walker falls when the roll passes the limit.
     /// </summary>
     private void Update()
     {
-        if (_current < 0 || !_isTimedMission || RemaningTime <= 0f)
+        if (_current < 0)
         {
             return;
         }
-        RemaningTime -= GameTime.DeltaTime;
-        if (RemaningTime <= 0f && EventMissionTimeOut != null)
+        if (_isTimedMission && RemaningTime > 0f)
         {
-            EventMissionTimeOut();
+            RemaningTime -= GameTime.DeltaTime;
+            if (RemaningTime <= 0f && EventMissionTimeOut != null)
+            {
+                EventMissionTimeOut();
+            }
+        }
+        if (_isRace && RacePosition() != _racePosition)
+        {
+            _racePosition = RacePosition();
+            if (EventChangedRacePosition != null)
+            {
+                EventChangedRacePosition(_racePosition);
+            }
+        }
+        if (_isWingWalking)
+        {
+            bool over = Mathf.Abs(Mathf.DeltaAngle(0f, _airplane.transform.eulerAngles.z)) > _maxWingAngle;
+            if (over && !_wingOver && EventObjectiveFailWing != null)
+            {
+                EventObjectiveFailWing();
+            }
+            _wingOver = over;
         }
     }
 }
