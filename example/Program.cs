@@ -61,6 +61,7 @@ public static class Program
         MenuScenes.Register();
         MissionScenes.Register();
         FlightScenes.Register();
+        FreeFlightScenes.Register();
         App.GotoHome();
         Run(1f);
     }
