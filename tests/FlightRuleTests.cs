@@ -4,15 +4,7 @@ using Xunit;
 
 public class FlightRuleTests : GameTest
 {
-    private Airplane Plane { get { return Object.FindObjectOfType<Airplane>(); } }
 
-    private static void Run(string script)
-    {
-        foreach (string line in script.Split('\n'))
-        {
-            Program.Execute(line.Trim().Split(' '));
-        }
-    }
 
     private void StartFirstLevel(string airplane)
     {
@@ -22,7 +14,7 @@ public class FlightRuleTests : GameTest
         App.User.SelectedAirplane = data;
         Tap("HomeUIController.MissionSelect");
         Wait(7f);
-        Run("slide HudScreen._throttleBar 1\nwait 6\ntilt 0 0.5 -1\nwait 7\ntilt 0 0 -1\nwait 5");
+        Run(TakeOff + "\nwait 5");
     }
 
     [Fact]

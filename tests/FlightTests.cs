@@ -5,15 +5,7 @@ using Xunit;
 
 public class FlightTests : GameTest
 {
-    private Airplane Plane { get { return UnityEngine.Object.FindObjectOfType<Airplane>(); } }
 
-    private static void Run(string script)
-    {
-        foreach (string line in script.Split('\n'))
-        {
-            Program.Execute(line.Trim().Split(' '));
-        }
-    }
 
     /// <summary>
     /// Region 0 level 0 from Play, past the overview and the tutorial's first tips.
@@ -25,7 +17,6 @@ public class FlightTests : GameTest
         Wait(7f);
     }
 
-    private const string TakeOff = "slide HudScreen._throttleBar 1\nwait 6\ntilt 0 0.5 -1\nwait 7\ntilt 0 0 -1";
     private const string RingAndBack = "wait 40\ntilt 0.5 0 -1\nwait 17\ntilt 0 -0.06 -1\nwait 52";
     private const string Stop = "slide HudScreen._throttleBar 0\ntap HudScreen.ToggleBrakes\nwait 8";
 

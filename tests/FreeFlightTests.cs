@@ -6,7 +6,6 @@ using Xunit;
 
 public class FreeFlightTests : GameTest
 {
-    private static Airplane Plane { get { return UnityEngine.Object.FindObjectOfType<Airplane>(); } }
     private static FreeFlightController Controller { get { return UnityEngine.Object.FindObjectOfType<FreeFlightController>(); } }
     private static MissionSpot Valley { get { return GameObject.Find("Green Valley").GetComponent<MissionSpot>(); } }
     private static MissionSpot Ridge { get { return GameObject.Find("Pine Ridge").GetComponent<MissionSpot>(); } }
@@ -62,21 +61,14 @@ public class FreeFlightTests : GameTest
     {
         Plane.transform.position = spot.AirplaneSpawnPoint.position + Vector3.up;
         Run("tilt 0 -0.2 -1\nwait 1\ntilt 0 0 -1");
-        while (Plane.GetCurrentState() != Airplane.State.Landed)
+        for (int i = 0; i < 60 && Plane.GetCurrentState() != Airplane.State.Landed; i++)
         {
             Wait(1f);
         }
+        Assert.Equal(Airplane.State.Landed, Plane.GetCurrentState());
     }
 
-    private static void Run(string script)
-    {
-        foreach (string line in script.Split('\n'))
-        {
-            Program.Execute(line.Trim().Split(' '));
-        }
-    }
 
-    private const string TakeOff = "slide HudScreen._throttleBar 1\nwait 6\ntilt 0 0.5 -1\nwait 7\ntilt 0 0 -1";
 
     [Fact]
     public void ItStartsAtARandomSpotWithTheWelcomeAndTheTipAnAmphibianOnItsFloats()

@@ -34,6 +34,29 @@ public abstract class GameTest : IDisposable
         return Program.Show();
     }
 
+    protected static Airplane Plane { get { return UnityEngine.Object.FindObjectOfType<Airplane>(); } }
+
+    /// <summary>Full throttle, pull up for 7 s, level off.</summary>
+    protected const string TakeOff = "slide HudScreen._throttleBar 1\nwait 6\ntilt 0 0.5 -1\nwait 7\ntilt 0 0 -1";
+
+    /// <summary>Runs the example's commands, one a line.</summary>
+    protected static void Run(string script)
+    {
+        foreach (string line in script.Split('\n'))
+        {
+            Program.Execute(line.Trim().Split(' '));
+        }
+    }
+
+    /// <summary>Mode select, then its Missions, then the given wait.</summary>
+    protected static void OpenMissionSelect(float wait)
+    {
+        App.GotoModeSelect(null);
+        Wait(0.5f);
+        Tap("ModeSelectController.OnMissionsSelected");
+        Wait(wait);
+    }
+
     /// <summary>
     /// Wins levels through the game's own progress code: stars as "111" for stars 1, 2 and 3.
     /// </summary>

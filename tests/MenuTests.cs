@@ -67,10 +67,7 @@ public class MenuTests : GameTest
         Start();
         Win("Levels/R0L0", "111");
         Win("Levels/R0L1", "110");
-        App.GotoModeSelect(null);
-        Wait(0.5f);
-        Tap("ModeSelectController.OnMissionsSelected");
-        Wait(1f);
+        OpenMissionSelect(1f);
         string page = Show();
         Assert.Contains("sprite button RGBA(0.608, 1.000, 0.337, 1.000)\n  sprite star white\n  sprite star white\n  sprite star white\n  \"First Flight\"\n  \"+50\"\n  button Select -> tap MissionButton[0].OnClick", page);
         Assert.Contains("sprite button white\n  sprite star white\n  sprite star white\n  sprite star black\n  \"Valley Tour\"\n  \"+210\"", page);
@@ -83,16 +80,10 @@ public class MenuTests : GameTest
         Assert.Contains("Complete Blue Coast", Show());
 
         Win("Levels/R0L2", "100");
-        App.GotoModeSelect(null);
-        Wait(0.5f);
-        Tap("ModeSelectController.OnMissionsSelected");
-        Wait(1f);
+        OpenMissionSelect(1f);
         Assert.Contains("Region unlocked!", Show());
         Assert.Contains("\"UnlockedRegions\":[1]", File.ReadAllText(Path.Combine(Data, "savegame.json")));
-        App.GotoModeSelect(null);
-        Wait(0.5f);
-        Tap("ModeSelectController.OnMissionsSelected");
-        Wait(1f);
+        OpenMissionSelect(1f);
         Assert.DoesNotContain("Region unlocked!", Show());
     }
 
@@ -101,10 +92,7 @@ public class MenuTests : GameTest
     {
         Start();
         Win("Levels/R0L0", "110");
-        App.GotoModeSelect(null);
-        Wait(0.5f);
-        Tap("ModeSelectController.OnMissionsSelected");
-        Wait(1f);
+        OpenMissionSelect(1f);
         Tap("MissionButton[0].OnClick");
         Assert.Contains("[MissionBriefingController]\n  sprite check 1 white\n  sprite check 2 white\n  \"First Flight\"\n  \"Take off, climb, fly through the ring and land back on the runway.\"\n  \"Complete the mission\"\n  \"Find the Star\"\n  \"Do not use a Retry\"\n  \"50\"\n  \"0\"\n  \"100\"", Show());
         Tap("MissionBriefingController.Accpet");

@@ -3,17 +3,8 @@ using Xunit;
 
 public class MissionTests : GameTest
 {
-    private static Airplane Plane { get { return Object.FindObjectOfType<Airplane>(); } }
 
-    private static void Run(string script)
-    {
-        foreach (string line in script.Split('\n'))
-        {
-            Program.Execute(line.Trim().Split(' '));
-        }
-    }
 
-    private const string TakeOff = "slide HudScreen._throttleBar 1\nwait 6\ntilt 0 0.5 -1\nwait 7\ntilt 0 0 -1";
 
     /// <summary>
     /// Plays the level with the airplane, past the overview.

@@ -5,13 +5,6 @@ using Xunit;
 
 public class ProgressTests : GameTest
 {
-    private static void OpenMissionSelect()
-    {
-        App.GotoModeSelect(null);
-        Wait(0.5f);
-        Tap("ModeSelectController.OnMissionsSelected");
-    }
-
     [Fact]
     public void ARegionThatNeedsALevelIgnoresStarsAndOpensWhenTheLevelIsCompleted()
     {
@@ -20,13 +13,13 @@ public class ProgressTests : GameTest
         {
             Win("Levels/R0L" + i, "111");
         }
-        OpenMissionSelect();
+        OpenMissionSelect(0f);
         Assert.True(App.User.Regions[1].IsUnlocked);
         Assert.False(App.User.Regions[2].IsUnlocked);
         Assert.Same(App.User.Regions[1], App.User.Regions.Top);
 
         Win("Levels/R1L3", "100");
-        OpenMissionSelect();
+        OpenMissionSelect(0f);
         Assert.True(App.User.Regions[2].IsUnlocked);
         Assert.Same(App.User.Regions[2], App.User.Regions.Top);
     }

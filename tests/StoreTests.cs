@@ -15,14 +15,6 @@ public class StoreTests : GameTest
         return App.User.Inventory[Load<AirplaneData>("Airplanes/" + airplane)].Amount;
     }
 
-    private static void OpenMissionSelect()
-    {
-        App.GotoModeSelect(null);
-        Wait(0.5f);
-        Tap("ModeSelectController.OnMissionsSelected");
-        Wait(3f);
-    }
-
     [Fact]
     public void TheStoreBoxShowsCoinPacksWithTheirPricesAndThePlanePacksAndGoesBack()
     {
@@ -124,11 +116,11 @@ public class StoreTests : GameTest
         {
             Win("Levels/R0L" + i, "111");
         }
-        OpenMissionSelect();
+        OpenMissionSelect(3f);
         Assert.Contains("[StarterPackScreen]\n  \"Starter Pack: Cessna and Extra\"", Show());
         Assert.Contains("\"47:59:", Show());
         Tap("StarterPackScreen.Hide");
-        OpenMissionSelect();
+        OpenMissionSelect(3f);
         Assert.DoesNotContain("[StarterPackScreen]", Show());
 
         GoogleIAB.TestSetPaid(true);
@@ -140,7 +132,7 @@ public class StoreTests : GameTest
 
         PlayerPrefs.DeleteKey(Notifications.SpecialPackBoughtSaveKey);
         PlayerPrefs.SetString(Notifications.FirstDisplayDateTimeSaveKey, DateTime.Now.AddHours(-49).ToString());
-        OpenMissionSelect();
+        OpenMissionSelect(3f);
         Assert.DoesNotContain("SpecialPack", Show());
     }
 
@@ -154,13 +146,13 @@ public class StoreTests : GameTest
         PlayerPrefs.SetInt(MissionSelectController.StarterPackDisplayedSaveKey, 1);
         Win("Levels/R1L3", "100");
         App.User.SoftCurrency = 2000;
-        OpenMissionSelect();
+        OpenMissionSelect(3f);
         Assert.Contains("[OneTimeOfferScreen]\n  \"Glider\"\n  button buySoftButton -> tap MissionBriefingAirplaneCard.OnButtonPress\n  \"1200\"\n  \"20%\"\n  \"Before the offer:\"\n  \"1,500\"", Show());
         Tap("MissionBriefingAirplaneCard.OnButtonPress");
         Assert.Equal(1, Owned("Glider"));
         Assert.Contains("[MissionSelectController]", Show());
         Assert.DoesNotContain("interstitial", log.ToString());
-        OpenMissionSelect();
+        OpenMissionSelect(3f);
         Assert.DoesNotContain("[OneTimeOfferScreen]", Show());
         Assert.Contains("Ads: interstitial MissionSelect", log.ToString());
     }
