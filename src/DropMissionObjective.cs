@@ -32,9 +32,7 @@ public class DropMissionObjective : MissionObjective
 
     private void Landed(DropObject dropped)
     {
-        Bounds zone = collider.bounds;
-        Vector3 at = dropped.transform.position;
-        if (!Active || at.x < zone.min.x || at.x > zone.max.x || at.z < zone.min.z || at.z > zone.max.z)
+        if (!Active || !dropped.LandedIn(collider))
         {
             return;
         }

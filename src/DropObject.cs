@@ -12,6 +12,16 @@ public class DropObject : MonoBehaviour
 
     public bool Landed { get; private set; }
 
+    /// <summary>
+    /// Whether it landed over the zone's area, whatever the ground's height there.
+    /// </summary>
+    public bool LandedIn(Collider zone)
+    {
+        Bounds area = zone.bounds;
+        Vector3 at = transform.position;
+        return Landed && at.x >= area.min.x && at.x <= area.max.x && at.z >= area.min.z && at.z <= area.max.z;
+    }
+
     private void Update()
     {
         if (Landed)

@@ -35,14 +35,9 @@ public class DropObjective : FreeFlightObjective
         dropped.EventLanded += Landed;
     }
 
-    /// <summary>
-    /// Only the zone's ground counts, whatever its height.
-    /// </summary>
     void Landed(DropObject dropped)
     {
-        Bounds zone = _zone.collider.bounds;
-        Vector3 at = dropped.transform.position;
-        if (_zone.gameObject.activeSelf && at.x >= zone.min.x && at.x <= zone.max.x && at.z >= zone.min.z && at.z <= zone.max.z)
+        if (_zone.gameObject.activeSelf && dropped.LandedIn(_zone.collider))
         {
             NotifyCompleted();
         }
