@@ -251,14 +251,12 @@ public static class Program
                 ShowPanel(panel, text);
             }
         }
-        foreach (GameObject go in new[] { GameObject.Find("App(Clone)") })
+        GameObject app = GameObject.Find("App(Clone)");
+        if (app != null)
         {
-            if (go != null)
+            foreach (Transform panel in app.transform)
             {
-                foreach (Transform panel in go.transform)
-                {
-                    ShowPanel(panel, text);
-                }
+                ShowPanel(panel, text);
             }
         }
         foreach (Airplane airplane in UnityEngine.Object.FindObjectsOfType<Airplane>())

@@ -218,9 +218,10 @@ public class MissionController : MonoBehaviour
                 EventMissionTimeOut();
             }
         }
-        if (_isRace && RacePosition() != _racePosition)
+        int position = _isRace ? RacePosition() : _racePosition;
+        if (position != _racePosition)
         {
-            _racePosition = RacePosition();
+            _racePosition = position;
             if (EventChangedRacePosition != null)
             {
                 EventChangedRacePosition(_racePosition);
