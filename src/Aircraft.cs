@@ -7,23 +7,29 @@ public class Aircraft : MonoBehaviour
 {
     [SerializeField] private AircraftCamera _aircraftCamera;
 
+    private Airplane _airplane;
     private Camera _sceneCamera;
+
+    private void Awake()
+    {
+        _airplane = GetComponent<Airplane>();
+    }
 
     public AircraftCamera AircraftCamera { get { return _aircraftCamera; } }
 
     public float GetAirspeedKnots()
     {
-        return GetComponent<Airplane>().Speed * Airplane.Knots;
+        return _airplane.Speed * Airplane.Knots;
     }
 
     public float GetRateOfClimbFPM()
     {
-        return GetComponent<Airplane>().VerticalSpeed * Conversions.MetersToFeet * 60f;
+        return _airplane.VerticalSpeed * Conversions.MetersToFeet * 60f;
     }
 
     public float GetHeadingDegrees()
     {
-        return GetComponent<Airplane>().Heading;
+        return _airplane.Heading;
     }
 
     /// <summary>
