@@ -135,6 +135,8 @@ public static class MenuScenes
         Transform root = Menu();
         HomeUIController home = Ui.Add<HomeUIController>("Home", null);
         Hangar(home);
+        // On Home the top bar's Back clicks HomeUIController first (the quit prompt), then goes back.
+        root.Find("TopBar/Back").GetComponent<UIButton>().onClick.Insert(0, new EventDelegate(home, "OnClick"));
 
         Transform hangar = Ui.Add<HangarScreen>("Hangar", root, false).transform;
         Ui.Button("Play", hangar, home, "MissionSelect");
@@ -232,6 +234,7 @@ public static class MenuScenes
         Ui.Label("Text", feedback.transform, "Region unlocked!");
         feedback.SetActive(false);
         Transform freeFlight = Ui.Button("FreeFlight", page.transform, page, "FreeFlightSelected").transform;
+        freeFlight.gameObject.AddComponent<FreeFlightEntry>();
         ((UILabel)Ui.Get(page, "_freeFlightFlightTimeLabel")).transform.parent = freeFlight;
         GameObject freeFlightLocked = (GameObject)Ui.Get(page, "_freeFlightLockedGroup");
         freeFlightLocked.transform.parent = freeFlight;

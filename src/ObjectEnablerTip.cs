@@ -9,8 +9,6 @@ public class ObjectEnablerTip : Tip
 
     public GameObject TipObject { get { return _tipObject; } }
 
-    public override bool IsShown { get { return _tipObject.activeSelf; } }
-
     public override void Show()
     {
         _tipObject.SetActive(true);

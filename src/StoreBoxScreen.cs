@@ -14,8 +14,25 @@ public class StoreBoxScreen : UIScreen
     [SerializeField] private List<UILabel> _packNames;
     [SerializeField] private List<BuyButton> _packButtons;
 
+    private TopBarController _topBar;
+
     public event Action EventBackPressed;
     public event Action EventBoughtPlanePack;
+
+    private void Awake()
+    {
+        _topBar = FindObjectOfType<TopBarController>();
+    }
+
+    private void OnEnable()
+    {
+        _topBar.RegisterBack(BackPressed);
+    }
+
+    private void OnDisable()
+    {
+        _topBar.UnregisterBack(BackPressed);
+    }
 
     public void ShowCoins()
     {

@@ -9,8 +9,6 @@ public class Tip : MonoBehaviour
 
     public string Key { get { return _key; } }
 
-    public virtual bool IsShown { get { return gameObject.activeSelf; } }
-
     public virtual void Show()
     {
         gameObject.SetActive(true);

@@ -11,8 +11,6 @@ public class TipSystemManager : MonoBehaviour
 {
     private static TipSystemManager _instance;
     private readonly Dictionary<string, Tip> _tips = new Dictionary<string, Tip>();
-    // When each tip was last hidden; a show asked before that is dropped.
-    private readonly Dictionary<string, float> _hidden = new Dictionary<string, float>();
 
     public static bool Enabled { get; set; }
 
@@ -26,19 +24,17 @@ public class TipSystemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the tip after the delay in seconds, unless tips are disabled, it is done or it is
-    /// hidden meanwhile.
+    /// Shows the tip after the delay in seconds, unless tips are disabled or it is done by then (a
+    /// hide makes it done).
     /// </summary>
     public static void ShowTip(string key, float delay)
     {
         Tip tip = GetTip(key);
-        float asked = Time.time;
         if (Enabled && tip != null && !IsTipDone(key))
         {
             _instance.StartCoroutine(After(delay, () =>
             {
-                float hidden;
-                if (!IsTipDone(key) && !(_instance._hidden.TryGetValue(key, out hidden) && hidden >= asked))
+                if (!IsTipDone(key))
                 {
                     tip.Show();
                 }
@@ -47,21 +43,22 @@ public class TipSystemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// After the delay, a shown tip is hidden and done.
+    /// After the delay, or at once when it is 0, the tip is hidden and done, whether it showed or not.
     /// </summary>
     public static void Hide(string key, float delay)
     {
         Tip tip = GetTip(key);
-        if (tip != null)
+        if (tip == null)
         {
-            _instance.StartCoroutine(After(delay, () =>
-            {
-                _instance._hidden[key] = Time.time;
-                if (tip != null && tip.IsShown)
-                {
-                    tip.TipDone();
-                }
-            }));
+            return;
+        }
+        if (delay <= 0f)
+        {
+            tip.TipDone();
+        }
+        else
+        {
+            _instance.StartCoroutine(After(delay, tip.TipDone));
         }
     }
 

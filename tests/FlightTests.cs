@@ -66,6 +66,16 @@ public class FlightTests : GameTest
     }
 
     [Fact]
+    public void ThrottleUpBeforeTheAccelerateTipShowsMakesItDone()
+    {
+        Start();
+        Tap("HomeUIController.MissionSelect");
+        Run("wait 6\nslide HudScreen._throttleBar 1\nwait 2");
+        Assert.DoesNotContain("Slide the throttle", Show());
+        Assert.True(TipSystemManager.IsTipDone("Accelerate"));
+    }
+
+    [Fact]
     public void TheMissionCompletesWithStarsRewardSaveAndContinue()
     {
         StartFirstLevel();

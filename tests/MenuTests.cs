@@ -18,13 +18,17 @@ public class MenuTests : GameTest
         Tap("HomeUIController.Options");
         Tap("TopBarController.BackPressed");
         Assert.Contains("[HangarScreen]", Show());
+        Tap("HomeUIController.AirplaneSelect");
+        Tap("TopBarController.BackPressed");
+        Assert.DoesNotContain("[StoreBoxScreen]", Show());
+        Assert.DoesNotContain("Are you sure?", Show());
 
-        Tap("HomeUIController.OnClick");
+        Tap("TopBarController.BackPressed");
         Assert.Contains("Are you sure?", Show());
         Tap("InfoPopupScreen.ButtonPressed");
         Assert.DoesNotContain("Are you sure?", Show());
         Assert.False(Host.QuitRequested);
-        Tap("HomeUIController.OnClick");
+        Tap("TopBarController.BackPressed");
         Tap("InfoPopupScreen.CancelPressed");
         Assert.True(Host.QuitRequested);
     }
@@ -69,11 +73,12 @@ public class MenuTests : GameTest
         Win("Levels/R0L1", "110");
         OpenMissionSelect(1f);
         string page = Show();
+        Assert.DoesNotContain("FreeFlight", page);
         Assert.Contains("sprite button RGBA(0.608, 1.000, 0.337, 1.000)\n  sprite star white\n  sprite star white\n  sprite star white\n  \"First Flight\"\n  \"+50\"\n  button Select -> tap MissionButton[0].OnClick", page);
         Assert.Contains("sprite button white\n  sprite star white\n  sprite star white\n  sprite star black\n  \"Valley Tour\"\n  \"+210\"", page);
         Assert.DoesNotContain("Blue Coast", page);
         Tap("MissionSelectController.Next");
-        Assert.Contains("[ff9900]6[-] Stars needed", Show());
+        Assert.Contains("[ff9900]6[-] Stars needed\"\n  button FreeFlight -> tap MissionButtonsListItem[1].FreeFlightSelected", Show());
         Tap("MissionSelectController.Next");
         Assert.Contains("Complete Blue Coast\n[ff9900]Special Mission[-]", Show());
         Tap("MissionSelectController.Next");
