@@ -161,28 +161,44 @@ public static class Program
 
     /// <summary>
     /// What an NGUI button calls: through the toggle or button wired to that method when there is
-    /// one, else straight.
+    /// a shown one, else straight when none is wired to it; a hidden one can't be pressed.
     /// </summary>
     public static void Tap(string target)
     {
         int dot = target.LastIndexOf('.');
         string method = target.Substring(dot + 1);
         Component component = Find(target.Substring(0, dot));
-        foreach (UIToggle toggle in UnityEngine.Object.FindObjectsOfType<UIToggle>())
+        bool hidden = false;
+        foreach (Transform root in Roots())
         {
-            if (Targets(toggle.onChange, component, method))
+            foreach (UIToggle toggle in root.GetComponentsInChildren<UIToggle>(true))
             {
-                toggle.value = !toggle.value;
-                return;
+                if (Targets(toggle.onChange, component, method))
+                {
+                    if (toggle.gameObject.activeInHierarchy)
+                    {
+                        toggle.value = !toggle.value;
+                        return;
+                    }
+                    hidden = true;
+                }
+            }
+            foreach (UIButton button in root.GetComponentsInChildren<UIButton>(true))
+            {
+                if (Targets(button.onClick, component, method))
+                {
+                    if (button.gameObject.activeInHierarchy)
+                    {
+                        button.SendMessage("OnClick");
+                        return;
+                    }
+                    hidden = true;
+                }
             }
         }
-        foreach (UIButton button in UnityEngine.Object.FindObjectsOfType<UIButton>())
+        if (hidden)
         {
-            if (Targets(button.onClick, component, method))
-            {
-                button.SendMessage("OnClick");
-                return;
-            }
+            throw new ArgumentException("the button for " + target + " is hidden");
         }
         MethodInfo m = Method(component.GetType(), method);
         try
@@ -244,17 +260,9 @@ public static class Program
     public static string Show()
     {
         StringBuilder text = new StringBuilder();
-        foreach (UIRoot root in UnityEngine.Object.FindObjectsOfType<UIRoot>())
+        foreach (Transform root in Roots())
         {
-            foreach (Transform panel in root.transform)
-            {
-                ShowPanel(panel, text);
-            }
-        }
-        GameObject app = GameObject.Find("App(Clone)");
-        if (app != null)
-        {
-            foreach (Transform panel in app.transform)
+            foreach (Transform panel in root)
             {
                 ShowPanel(panel, text);
             }
@@ -283,6 +291,24 @@ public static class Program
             }
         }
         return text.ToString();
+    }
+
+    /// <summary>
+    /// Where the widgets are: every UI root, and the App's panels.
+    /// </summary>
+    private static List<Transform> Roots()
+    {
+        List<Transform> roots = new List<Transform>();
+        foreach (UIRoot root in UnityEngine.Object.FindObjectsOfType<UIRoot>())
+        {
+            roots.Add(root.transform);
+        }
+        GameObject app = GameObject.Find("App(Clone)");
+        if (app != null)
+        {
+            roots.Add(app.transform);
+        }
+        return roots;
     }
 
     private static void ShowPanel(Transform panel, StringBuilder text)

@@ -44,7 +44,6 @@ public class FlightRuleTests : GameTest
         Assert.Equal(Airplane.State.Crashed, Plane.GetCurrentState());
 
         StartFirstLevel("Cub");
-        Tap("HudScreen.ToggleLandingGear");
         Assert.True(Plane.LandingGearEnabled);
         Run("tilt 0 -0.06 -1\nwait 55");
         Assert.Equal(Airplane.State.Landing, Plane.GetCurrentState());
