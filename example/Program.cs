@@ -337,7 +337,12 @@ public static class Program
         UIToggle toggle = t.GetComponent<UIToggle>();
         UIProgressBar bar = t.GetComponent<UIProgressBar>();
         UISprite sprite = t.GetComponent<UISprite>();
-        if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+        if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) && t.parent.GetComponent<RadarUIController>() != null)
+        {
+            // A radar icon shows where it is on the radar.
+            text.AppendFormat("  sprite {0} at ({1}, {2})\n", sprite.spriteName, Mathf.RoundToInt(t.localPosition.x), Mathf.RoundToInt(t.localPosition.y));
+        }
+        else if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
         {
             Color c = sprite.color;
             text.AppendFormat("  sprite {0} {1}\n", sprite.spriteName, c == Color.white ? "white" : c == Color.black ? "black" : c.ToString());

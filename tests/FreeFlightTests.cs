@@ -97,7 +97,7 @@ public class FreeFlightTests : GameTest
         string hud = Show();
         Assert.DoesNotContain("[Missions]", hud);
         Assert.Contains("\"0/" + Controller.GetObjective().ProgressTotal + "\"", hud);
-        Assert.Contains("  sprite passengers white\n  sprite objective far white\n  bar", hud);
+        Assert.Contains("  sprite passengers at (0, 0)\n  sprite objective far at (0, -80)\n  bar", hud);
     }
 
     [Fact]
