@@ -78,7 +78,7 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void RestoreSaysNothingThenCountsTheOwnedProductsAndGrantsThem()
+    public void RestoreSaysNothingThenCountsTheOwnedProductsAndGrantsThemAndFailsOffline()
     {
         Start();
         Tap("HomeUIController.Options");
@@ -95,6 +95,10 @@ public class StoreTests : GameTest
         Tap("OptionsScreen.RestorePurchasesPressed");
         Assert.Contains("2 PRODUCTS RESTORED", Show());
         Assert.Equal(1, Owned("Cessna"));
+        Wait(2f);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Tap("OptionsScreen.RestorePurchasesPressed");
+        Assert.Contains("RESTORE FAILED", Show());
     }
 
     [Fact]

@@ -3,7 +3,9 @@
 // manager's events, as the real plugin does. Products come from Plugins/products.json beside the program
 // (an array of { "id", "title", "description", "price" }). Nothing is ever paid: a purchase fails (response
 // 6) unless a test calls TestSetPaid(true); TestAddOwned gives an owned purchase. The example never calls
-// these two hooks. Host.Reset forgets owned purchases, the paid flag and every event subscriber.
+// these two hooks. While the device is offline (Application.internetReachability is NotReachable), an
+// inventory query fails, as the store can't be reached. Host.Reset forgets owned purchases, the paid flag
+// and every event subscriber.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,6 +37,11 @@ public static class GoogleIAB
     public static void queryInventory(string[] skus)
     {
         Debug.Log("GoogleIAB queryInventory " + string.Join(",", skus));
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            Host.Post(delegate { GoogleIABManager.OnQueryInventoryFailed("The store can't be reached (offline)"); });
+            return;
+        }
         List<GooglePurchase> purchases = new List<GooglePurchase>(_owned);
         List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
         foreach (GoogleSkuInfo product in Products())
@@ -120,9 +127,9 @@ public class GoogleIABManager : MonoBehaviour
 {
     public static event Action billingSupportedEvent;
     public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
-#pragma warning disable 0414 // never raised here: billing is always supported and the inventory always read
-    public static event Action<string> billingNotSupportedEvent;
     public static event Action<string> queryInventoryFailedEvent;
+#pragma warning disable 0414 // never raised here: billing is always supported
+    public static event Action<string> billingNotSupportedEvent;
 #pragma warning restore 0414
     public static event Action<GooglePurchase> purchaseSucceededEvent;
     public static event Action<string, int> purchaseFailedEvent;
@@ -152,6 +159,11 @@ public class GoogleIABManager : MonoBehaviour
     internal static void OnQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
     {
         if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus);
+    }
+
+    internal static void OnQueryInventoryFailed(string error)
+    {
+        if (queryInventoryFailedEvent != null) queryInventoryFailedEvent(error);
     }
 
     internal static void OnPurchaseSucceeded(GooglePurchase purchase)
