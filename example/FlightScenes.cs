@@ -23,6 +23,7 @@ public static class FlightScenes
             .Set("_airplaneStates", new[] { Airplane.State.GainAltitude, Airplane.State.Flying });
         Objective<AltitudeMissionObjective>(mission, "Climb to 330 ft", new Vector3(0f, 100f, 1500f))
             .Set("_targetAltitude", 100f);
+        Star(new Vector3(-50f, 100f, 1800f));
         Ring(mission, "Fly through the ring", new Vector3(0f, 120f, 2500f));
         Objective<AirplaneStateMissionObjective>(mission, "Land and stop", new Vector3(0f, 0f, 500f))
             .Set("_airplaneStates", new[] { Airplane.State.Landed });
@@ -54,6 +55,17 @@ public static class FlightScenes
         ring.Set("_airplaneStates", new[] { Airplane.State.GainAltitude, Airplane.State.Flying });
         Trigger(ring.gameObject, new Vector3(60f, 60f, 10f));
         return ring;
+    }
+
+    /// <summary>
+    /// A star to collect by flying through it, for star 2.
+    /// </summary>
+    public static CollectableStar Star(Vector3 position)
+    {
+        CollectableStar star = Ui.Add<CollectableStar>("Star", null);
+        star.transform.position = position;
+        Trigger(star.gameObject, new Vector3(40f, 60f, 10f));
+        return star;
     }
 
     public static BoxCollider Trigger(GameObject go, Vector3 size)

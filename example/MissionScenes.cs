@@ -58,9 +58,7 @@ public static class MissionScenes
         AcrobaticMissionObjective ring = FlightScenes.Ring(mission, "Fly through the tilted ring", new Vector3(0f, 100f, 2000f));
         ring.transform.eulerAngles = new Vector3(0f, 0f, 30f);
         ring.Set("_isAngle", true).Set("_maxDelta", 30f);
-        CollectableStar star = Ui.Add<CollectableStar>("Star", null);
-        star.transform.position = new Vector3(0f, 80f, 1500f);
-        FlightScenes.Trigger(star.gameObject, new Vector3(40f, 60f, 10f));
+        FlightScenes.Star(new Vector3(0f, 80f, 1500f));
         Land(mission, "Land and stop", new Vector3(0f, 0f, 500f));
         FlightScenes.Checkpoint(new Vector3(0f, 100f, 1200f), 1);
     }
@@ -70,6 +68,7 @@ public static class MissionScenes
         mission.Set("_isTimedMission", true).Set("_missionTime", 150f);
         TakeOff(mission);
         FlightScenes.Ring(mission, "Fly through the ring", new Vector3(0f, 110f, 2500f));
+        FlightScenes.Star(new Vector3(50f, 110f, 1800f));
         Land(mission, "Land and stop", new Vector3(0f, 0f, 500f));
         FlightScenes.Checkpoint(new Vector3(0f, 100f, 1200f), 1);
     }
@@ -78,6 +77,7 @@ public static class MissionScenes
     {
         TakeOff(mission);
         Climb(mission, "Climb to 500 ft", 150f);
+        FlightScenes.Star(new Vector3(50f, 150f, 1200f));
         Land(mission, "Lower the gear and land", new Vector3(0f, 0f, 500f));
         mission.Set("_endCutseneCameraPosition", FlightScenes.Point("CutsceneCamera", new Vector3(60f, 20f, 200f), new Vector3(10f, -60f, 0f)))
             .Set("_endCutseneStartPosition", FlightScenes.Point("CutsceneStart", new Vector3(0f, 30f, -200f), Vector3.zero))
@@ -90,6 +90,7 @@ public static class MissionScenes
         Land(mission, "Land on the runway and slow down", new Vector3(0f, 0f, 500f))
             .Set("_airplaneStates", new[] { Airplane.State.Landing, Airplane.State.LandingReduceSpeed, Airplane.State.Landed })
             .Set("_checkBySpeed", true);
+        FlightScenes.Star(new Vector3(-50f, 130f, -1800f));
     }
 
     private static void CoastRace(MissionController mission)
@@ -107,12 +108,14 @@ public static class MissionScenes
             FlightScenes.Ring(mission, "Race through ring " + i, new Vector3(0f, 110f, 1500f * i));
         }
         FlightScenes.Checkpoint(new Vector3(0f, 110f, 2000f), 1);
+        FlightScenes.Star(new Vector3(-50f, 110f, 2250f));
     }
 
     private static void CoastSpecial(MissionController mission)
     {
         TakeOff(mission);
         Climb(mission, "Climb to 500 ft", 150f).Set("_isEngineFail", true);
+        FlightScenes.Star(new Vector3(50f, 200f, 1300f));
         Land(mission, "Glide down and land on the bay", new Vector3(0f, 0f, 3000f));
         GameObject bay = Ui.Object("Bay", null);
         bay.tag = "Water";
@@ -127,6 +130,7 @@ public static class MissionScenes
         Transform lead = Track("Lead", 45f, new Vector3(0f, 60f, 600f), new Vector3(0f, 110f, 2500f), new Vector3(800f, 110f, 4000f), new Vector3(1500f, 110f, 4500f));
         FlightScenes.Objective<FollowTargetMissionObjective>(mission, "Follow the lead plane", new Vector3(0f, 110f, 2500f))
             .Set("_target", lead.GetComponent<FollowTrackAI>());
+        FlightScenes.Star(new Vector3(-50f, 110f, 1800f));
         Land(mission, "Land and stop", new Vector3(0f, 0f, 500f));
     }
 
@@ -134,6 +138,7 @@ public static class MissionScenes
     {
         TakeOff(mission);
         Climb(mission, "Climb to 1000 ft in 40 seconds", 300f).Set("_isTimedObjective", true).Set("_time", 40f);
+        FlightScenes.Star(new Vector3(-50f, 300f, 1600f));
         Land(mission, "Land and stop", new Vector3(0f, 0f, 500f));
     }
 
@@ -144,6 +149,7 @@ public static class MissionScenes
         drop.tag = "DropZone";
         drop.Set("_isProgressMission", true);
         FlightScenes.Trigger(drop.gameObject, new Vector3(400f, 600f, 400f));
+        FlightScenes.Star(new Vector3(-50f, 110f, 1800f));
         Land(mission, "Land and stop", new Vector3(0f, 0f, 500f));
     }
 
@@ -151,6 +157,7 @@ public static class MissionScenes
     {
         mission.Set("_airplaneStart", Resources.Load<AirplaneStartState>("StartStates/Summit")).Set("_isWingWalking", true).Set("_maxWingAngle", 30f);
         FlightScenes.Ring(mission, "Glide through the ring", new Vector3(0f, 210f, 1000f));
+        FlightScenes.Star(new Vector3(50f, 150f, 1750f));
         FlightScenes.Ring(mission, "Glide through the last ring", new Vector3(0f, 80f, 2500f));
         Land(mission, "Land softly", new Vector3(0f, 0f, 3400f));
     }
