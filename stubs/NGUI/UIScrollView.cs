@@ -11,12 +11,6 @@ public class UIScrollView : MonoBehaviour
     [SerializeField] private float mViewWidth = 1280f;
     [SerializeField] private Vector3 mMoved; // how far the content has moved since it started
 
-    public float viewWidth
-    {
-        get { return mViewWidth; }
-        set { mViewWidth = value; }
-    }
-
     // The view's centre, in the parent's space: where the scroll view started.
     internal Vector3 ViewStart
     {

@@ -28,24 +28,17 @@ public static class GameNotificationServices
 
     public static readonly List<GameNotification> Scheduled = new List<GameNotification>();
 
-    public static bool Registered { get; private set; }
-
-    // The app icon's badge; cleared with the delivered notifications.
-    public static int BadgeCount { get; set; }
-
     static GameNotificationServices()
     {
         Host.Resetting += delegate
         {
             Scheduled.Clear();
-            Registered = false;
-            BadgeCount = 0;
         };
     }
 
     public static void RegisterForNotifications()
     {
-        Registered = true;
+        Debug.Log("GameNotificationServices register");
     }
 
     public static void CancelAllLocalNotifications()
@@ -58,7 +51,6 @@ public static class GameNotificationServices
     {
         DateTime now = DateTime.UtcNow;
         Scheduled.RemoveAll(n => n.fireUTCDate <= now);
-        BadgeCount = 0;
     }
 
     public static void ScheduleLocalNotification(GameNotification notification)

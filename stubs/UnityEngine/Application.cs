@@ -32,7 +32,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; }
         public static string loadedLevelName { get; internal set; }
         public static int loadedLevel { get; internal set; }
-        public static string lastOpenedURL { get; private set; }
 
         static Application()
         {
@@ -60,7 +59,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            lastOpenedURL = url;
             Debug.Log("OpenURL " + url);
         }
 
@@ -77,7 +75,6 @@ namespace UnityEngine
             targetFrameRate = -1;
             loadedLevelName = "";
             loadedLevel = -1;
-            lastOpenedURL = null;
             _persistentDataPath = dataPath ?? Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")
                 ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-stand-in");
         }

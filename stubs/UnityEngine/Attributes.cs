@@ -9,11 +9,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -39,9 +34,5 @@ namespace UnityEngine
         {
             menuItem = itemName;
         }
-    }
-
-    public abstract class PropertyAttribute : Attribute
-    {
     }
 }

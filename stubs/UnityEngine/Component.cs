@@ -88,11 +88,6 @@ namespace UnityEngine
         {
             _gameObject.SendMessage(methodName, value);
         }
-
-        public void BroadcastMessage(string methodName)
-        {
-            _gameObject.BroadcastMessage(methodName);
-        }
     }
 
     public class Behaviour : Component

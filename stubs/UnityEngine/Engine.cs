@@ -121,7 +121,7 @@ namespace UnityEngine
             {
                 MonoBehaviour b = c as MonoBehaviour;
                 if (b == null || b.destroyed) continue;
-                StopCoroutines(b, null);
+                StopCoroutines(b);
                 if (b.onEnableCalled) Disable(b);
             }
             foreach (Transform child in go.transform.children.ToArray())
@@ -252,11 +252,11 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in _coroutines)
             {
-                if (co.owner == owner && (routine == null || co.stack.Contains(routine))) co.finished = true;
+                if (co.owner == owner) co.finished = true;
             }
         }
 
@@ -330,16 +330,6 @@ namespace UnityEngine
             _invokes.Add(e);
         }
 
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            _invokes.RemoveAll(e => e.Target == (object)target && (method == null || e.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return _invokes.Exists(e => e.Target == (object)target && e.Method == method);
-        }
-
         private static void RunInvokes()
         {
             foreach (InvokeEntry e in _invokes.ToArray())
@@ -400,7 +390,7 @@ namespace UnityEngine
                 MonoBehaviour b = component as MonoBehaviour;
                 if (b != null)
                 {
-                    StopCoroutines(b, null);
+                    StopCoroutines(b);
                     if (b.onEnableCalled) Disable(b);
                     if (b.awoken) Call(b, "OnDestroy");
                 }

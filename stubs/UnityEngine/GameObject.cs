@@ -220,11 +220,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!activeInHierarchy) return;

@@ -23,13 +23,6 @@ namespace UnityEngine
             return _keys.Contains(key);
         }
 
-        /// <summary>Host side: holds a key down or lets it go.</summary>
-        public static void SetKey(KeyCode key, bool down)
-        {
-            if (down) _keys.Add(key);
-            else _keys.Remove(key);
-        }
-
         internal static void Reset()
         {
             _keys.Clear();

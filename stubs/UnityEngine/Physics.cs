@@ -48,25 +48,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        [SerializeField] private Vector3 _center;
-        [SerializeField] private float _radius = 0.5f;
-
-        public Vector3 center { get { return _center; } set { _center = value; } }
-        public float radius { get { return _radius; } set { _radius = value; } }
-
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                float r = _radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-                return new Bounds(transform.TransformPoint(_center), Vector3.one * r * 2f);
-            }
-        }
-    }
-
     public class CapsuleCollider : Collider
     {
         [SerializeField] private Vector3 _center;
@@ -119,7 +100,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
 
@@ -150,16 +130,6 @@ namespace UnityEngine
             return list;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
@@ -178,24 +148,9 @@ namespace UnityEngine
                 if (hit && distance >= hitInfo.distance) continue;
                 hit = true;
                 Vector3 point = ray.GetPoint(distance);
-                hitInfo = new RaycastHit { point = point, distance = distance, collider = c, normal = Normal(b, point) };
+                hitInfo = new RaycastHit { point = point, distance = distance, collider = c };
             }
             return hit;
-        }
-
-        private static Vector3 Normal(Bounds b, Vector3 point)
-        {
-            Vector3 best = Vector3.up;
-            float nearest = Mathf.Abs(point.y - b.max.y);
-            Vector3[] axes = { Vector3.right, Vector3.up, Vector3.forward };
-            for (int i = 0; i < 3; i++)
-            {
-                float toMin = Mathf.Abs(point[i] - b.min[i]);
-                float toMax = Mathf.Abs(point[i] - b.max[i]);
-                if (toMax < nearest) { nearest = toMax; best = axes[i]; }
-                if (toMin < nearest) { nearest = toMin; best = -axes[i]; }
-            }
-            return best;
         }
 
         internal static void StepTriggers()

@@ -6,7 +6,6 @@ namespace UnityEngine
     {
         public static int width { get; set; }
         public static int height { get; set; }
-        public static float dpi { get; set; }
 
         static Screen()
         {
@@ -17,7 +16,6 @@ namespace UnityEngine
         {
             width = 1280;
             height = 720;
-            dpi = 320f;
         }
     }
 
@@ -53,7 +51,6 @@ namespace UnityEngine
     {
         public static string graphicsDeviceName { get; set; }
         public static string deviceModel { get; set; }
-        public static string deviceUniqueIdentifier { get; set; }
 
         static SystemInfo()
         {
@@ -64,7 +61,6 @@ namespace UnityEngine
         {
             graphicsDeviceName = "Stand-in GPU";
             deviceModel = "Stand-in device";
-            deviceUniqueIdentifier = "stand-in-device-id";
         }
     }
 
