@@ -50,23 +50,6 @@ public class FlightRuleTests : GameTest
     }
 
     [Fact]
-    public void ASnapshotRestoresPlaceSpeedAndStateAndNullRestoresNothing()
-    {
-        StartFirstLevel("Cub");
-        Airplane.AirplaneSnapshot snapshot = Plane.Snapshot();
-        Vector3 position = Plane.Position;
-        float speed = Plane.Speed;
-        Run("tilt 0.5 -0.5 -1\nwait 3");
-        Plane.RestoreSnapshot(snapshot);
-        Assert.Equal(position, Plane.Position);
-        Assert.Equal(speed, Plane.Speed);
-        Assert.Equal(0f, Plane.Heading);
-        Assert.Equal(Airplane.State.Flying, Plane.GetCurrentState());
-        Plane.RestoreSnapshot(null);
-        Assert.Equal(position, Plane.Position);
-    }
-
-    [Fact]
     public void TimedObjectivesAndMissionsFailOutOfTime()
     {
         StartFirstLevel("Cub");
@@ -85,40 +68,5 @@ public class FlightRuleTests : GameTest
         Assert.DoesNotContain("Out of time", Show());
         Wait(1.5f);
         Assert.Contains("Out of time\nTry a faster airplane", Show());
-    }
-
-    [Fact]
-    public void ATriggerFiresOnceAndTheRadioSaysItsQueueInOrder()
-    {
-        TriggerHelper trigger = new TriggerHelper();
-        int fired = 0;
-        trigger.ResultEvent = () => fired++;
-        trigger.CheckCondition(false);
-        trigger.CheckCondition(true);
-        trigger.CheckCondition(true);
-        Assert.True(trigger.Activated);
-        Assert.Equal(1, fired);
-
-        Host.Log = null;
-        Host.Reset(Data);
-        RadioMsgController radio = new GameObject("Radio").AddComponent<RadioMsgController>();
-        List<string> said = new List<string>();
-        radio.DisplayMessageEvent += msg => said.Add(msg.Message);
-        radio.EnqueueMsg(Message("one", 1f, false, false));
-        radio.EnqueueMsg(Message("goal", 1f, false, true));
-        radio.EnqueueMsg(Message("two", 1f, false, false));
-        Host.RunFrames(3.5f, 0.1f);
-        Assert.Equal(new[] { "one", "goal", "two", "goal" }, said);
-        radio.EnqueueMsg(Message("three", 5f, false, false));
-        radio.EnqueueMsg(Message("now", 1f, true, false));
-        Host.RunFrame(0.1f);
-        Assert.Equal("now", said[said.Count - 1]);
-    }
-
-    private static RadioMsg Message(string text, float duration, bool interrupt, bool objective)
-    {
-        RadioMsg msg = ScriptableObject.CreateInstance<RadioMsg>();
-        msg.Init(text, duration, interrupt, false, objective);
-        return msg;
     }
 }

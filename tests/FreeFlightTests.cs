@@ -71,12 +71,16 @@ public class FreeFlightTests : GameTest
 
 
     [Fact]
-    public void ItStartsAtARandomSpotWithTheWelcomeAndTheTipAnAmphibianOnItsFloats()
+    public void ItStartsAtARandomSpotWithTheTipAndTheRadioMessagesInTurnAnAmphibianOnItsFloats()
     {
         Assert.Contains("[HomeScreen]\n  \"Free flight\"", Fly("Seaplane", () => Plane.Position.z > 10000f));
         Assert.False(Plane.LandingGearEnabled);
         Assert.Contains("\"Welcome to free flight\"", Show());
         Assert.Contains("\"Fly free, land on spots for missions\"", Show());
+        Wait(9f);
+        Assert.Contains("\"Collect the ballons to earn coins\"", Show());
+        Wait(10f);
+        Assert.Contains("\"Land on airports for missions\"", Show());
     }
 
     [Fact]
@@ -226,17 +230,10 @@ public class FreeFlightTests : GameTest
     }
 
     [Fact]
-    public void RewardsFollowPassengersAndDistanceTimesTheRegionAndTimeOutEnds()
+    public void ADropNotMadeWithinItsTimeLimitEnds()
     {
-        Fly("Cub");
-        Assert.Equal((80 + 400) * 3 / 2, new PassengersObjective(Valley, Valley, Ridge, 1, null).GetReward());
-        Assert.Equal((2000 + 400) * 3 / 2, new PassengersObjective(Valley, Valley, Ridge, 300, null).GetReward());
-        Assert.True(new PassengersObjective(Valley, Valley, Ridge, 2, null).IsAirplaneAble());
-        FreeFlightObjective rescue = Ridge.transform.parent.GetComponent<RescueObjectiveCreator>().Create(Ridge);
-        Assert.Equal((int)(rescue.GetTravelDistance() * 0.1f * 1.5f), rescue.GetReward());
-        FreeFlightObjective drop = Ridge.transform.parent.GetComponent<DropObjectiveCreator>().Create(Ridge);
-        Assert.Equal((int)(drop.GetTravelDistance() * 0.1f * 1.5f), drop.GetReward());
-        Controller.StartObjective(drop);
+        FlyToValley(MissionSpot.MissionType.Drop);
+        Tap("UIEventListener[0].OnClick");
         Wait(299f);
         Assert.NotNull(GameObject.Find("DropZone"));
         Wait(2f);

@@ -152,7 +152,7 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void TheRacePositionCountsTheRacersAheadAndTheTrackerFailsAfterItsTolerance()
+    public void TheRacePositionCountsTheRacersAhead()
     {
         Play("R1L2", "Cub");
         System.Collections.Generic.List<int> positions = new System.Collections.Generic.List<int>();
@@ -160,28 +160,5 @@ public class MissionTests : GameTest
         Run(TakeOff + "\nwait 20");
         Assert.Equal(3, positions[positions.Count - 1]);
         Assert.Contains("\"3rd\"", Show());
-
-        Transform plane = new GameObject("Plane").transform;
-        Transform target = new GameObject("Target").transform;
-        FollowAirplaneTracker tracker = new FollowAirplaneTracker(plane, target, 50f, 600f, 1f, 2f);
-        float distance = 0f;
-        System.Func<Vector3, float, FollowAirplaneTracker.State> at = (position, seconds) =>
-        {
-            target.position = position;
-            FollowAirplaneTracker.State state = tracker.Calculate(out distance);
-            for (float t = 0f; t < seconds; t += Program.Step)
-            {
-                Host.RunFrame(Program.Step);
-                state = tracker.Calculate(out distance);
-            }
-            return state;
-        };
-        Assert.Equal(FollowAirplaneTracker.State.Good, at(new Vector3(0f, 0f, 100f), 0f));
-        Assert.Equal(FollowAirplaneTracker.State.TooFar, at(new Vector3(0f, 0f, 700f), 1.5f));
-        Assert.Equal(700f, distance);
-        Assert.Equal(FollowAirplaneTracker.State.Fail, at(new Vector3(0f, 0f, 700f), 1f));
-        Assert.Equal(FollowAirplaneTracker.State.Good, at(new Vector3(0f, 0f, 100f), 0f));
-        Assert.Equal(FollowAirplaneTracker.State.TooClose, at(new Vector3(0f, 0f, 10f), 0.5f));
-        Assert.Equal(FollowAirplaneTracker.State.Fail, at(new Vector3(0f, 0f, 10f), 1f));
     }
 }

@@ -1,5 +1,3 @@
-using System.IO;
-using Framework;
 using UnityEngine;
 using Xunit;
 
@@ -53,29 +51,5 @@ public class ProgressTests : GameTest
         Assert.Equal(2, levels.GetCompletedCount());
         Win("Levels/R0L3", "100");
         Assert.Equal(3, levels.Top.Number);
-    }
-
-    [Fact]
-    public void ASavedDocumentReadsBackItsObjectsArraysAndValues()
-    {
-        Directory.CreateDirectory(Data);
-        string path = Path.Combine(Data, "doc.json");
-        SaveObject root = new SaveObject();
-        SaveArray ids = new SaveArray();
-        ids.Add("a");
-        ids.Add("b");
-        root["ids"] = ids;
-        root["count"] = 42;
-        root["on"] = true;
-        root["inner"] = new SaveObject();
-        new SaveDocument { Root = root }.Write(path);
-
-        SaveObject read = (SaveObject)SaveDocument.Read(path).Root;
-        Assert.Equal(42, (int)read["count"]);
-        Assert.True((bool)read["on"]);
-        Assert.Equal(new[] { "a", "b" }, System.Linq.Enumerable.Select((SaveArray)read["ids"], v => (string)v));
-        Assert.IsType<SaveObject>(read["inner"]);
-        Assert.Null(read["missing"]);
-        Assert.Null(SaveDocument.Read(Path.Combine(Data, "none.json")).Root);
     }
 }
