@@ -35,17 +35,22 @@ public class FlightTests : GameTest
     }
 
     [Fact]
-    public void ThrottleRollsItPullingLiftsItAndRollingTurnsIt()
+    public void ThrottleRollsItPullingLiftsItRollingTurnsItAndTheStatesFollowTheRollTheFlightAndTheLanding()
     {
         StartFirstLevel();
-        Run("slide HudScreen._throttleBar 1\nwait 5");
+        List<Airplane.State> states = new List<Airplane.State>();
+        Plane.EventStateChanged += (plane, from, to) => states.Add(to);
+        Run("slide HudScreen._throttleBar 0.2\nwait 3\nslide HudScreen._throttleBar 1\nwait 5");
         Assert.Equal(Airplane.State.Takeoff, Plane.GetCurrentState());
         Assert.True(Plane.Aircraft.GetAirspeedKnots() > 60f);
         Run("tilt 0 0.5 -1\nwait 5");
         Assert.True(Plane.GetRelativeAltitude() > 20f && Plane.Aircraft.GetRateOfClimbFPM() > 1000f);
         Run("tilt 0.5 0 -1\nwait 4");
         Assert.InRange(Plane.Heading, 20f, 90f);
-        Assert.False(Show().Contains("Landing gear!"));
+        Assert.DoesNotContain("Landing gear!", Show());
+        Run("tilt 0 -0.06 -1\nwait 50\nslide HudScreen._throttleBar 0\nwait 20");
+        Assert.Equal(new[] { Airplane.State.Taxing, Airplane.State.Takeoff, Airplane.State.GainAltitude, Airplane.State.Flying,
+            Airplane.State.Landing, Airplane.State.LandingReduceSpeed, Airplane.State.Landed }, states);
     }
 
     [Fact]
@@ -151,21 +156,5 @@ public class FlightTests : GameTest
         string fail = Show();
         Assert.Contains("\"Out of mission area\"", fail);
         Assert.DoesNotContain("tap MissionFailScreen.RetryMission", fail);
-    }
-
-    [Fact]
-    public void RetryPutsThePlaneBackAtTheCheckpointAndCostsStarThree()
-    {
-        StartFirstLevel();
-        Run(TakeOff + "\nwait 15");
-        Assert.Contains("\"Checkpoint!\"", Show());
-        Run("tilt 0 -1 -1\nwait 10\ntilt 0 0 -1");
-        Tap("MissionFailScreen.RetryMission");
-        Wait(1.5f);
-        Assert.Contains("\"Try again\"", Show());
-        Assert.InRange(Plane.Position.z, 1150f, 1400f);
-        Assert.Equal(Airplane.State.Flying, Plane.GetCurrentState());
-        Run("wait 27\ntilt 0.5 0 -1\nwait 17\ntilt 0 -0.06 -1\nwait 52\n" + Stop);
-        Assert.Contains("\"Reward: 350\"\n  sprite star 1 white\n  button Continue", Show());
     }
 }

@@ -162,9 +162,10 @@ public class FreeFlightTests : GameTest
     }
 
     [Fact]
-    public void ABalloonPaysAndCountsAndReachingTheSpecialMissionPriceOffersItNoResumes()
+    public void ABalloonPaysAtLeast100AndCountsAndReachingTheSpecialMissionPriceOffersItNoResumesYesGoesThere()
     {
         Fly("Cub", null, 2950);
+        Ui.Set(App.User.Regions[1].FreeFlight, "_balloonReward", 20);
         CollectABalloon();
         Assert.Equal(3050, App.User.SoftCurrency);
         Assert.Equal(1, App.User.TotalLoons);
@@ -174,7 +175,11 @@ public class FreeFlightTests : GameTest
         Assert.Equal(paused, Plane.Position);
         Tap("InfoPopupScreen.CancelPressed");
         Assert.NotEqual(paused, Plane.Position);
-        Run("tap HudScreen.TogglePause\ntap PauseScreen.Exit\ntap TopBarController.BackPressed\ntap HomeUIController.MissionSelect");
+
+        Fly("Cub", null, 2950);
+        CollectABalloon();
+        Tap("InfoPopupScreen.ButtonPressed");
+        Assert.Equal("ModeSelect", Application.loadedLevelName);
         Assert.Contains("Collected balloons: [dca500]1[-]", Show());
     }
 
@@ -239,16 +244,5 @@ public class FreeFlightTests : GameTest
         Wait(2f);
         Assert.False(Controller.IsObjectiveActive());
         Assert.Null(GameObject.Find("DropZone"));
-    }
-
-    [Fact]
-    public void ABalloonPaysAtLeast100AndYesGoesToTheSpecialMission()
-    {
-        Fly("Cub", null, 2950);
-        Ui.Set(App.User.Regions[1].FreeFlight, "_balloonReward", 20);
-        CollectABalloon();
-        Assert.Equal(3050, App.User.SoftCurrency);
-        Tap("InfoPopupScreen.ButtonPressed");
-        Assert.Equal("ModeSelect", Application.loadedLevelName);
     }
 }

@@ -22,14 +22,8 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void TheHudShowsTheTimerTheTargetDistanceTheProgressTheEngineFailAndTheWingAngle()
+    public void TheHudShowsTheTargetDistanceTheProgressTheEngineFailAndTheWingAngle()
     {
-        Play("R2L0", "Cub");
-        Run(TakeOff.Replace("wait 7", "wait 2"));
-        Assert.Contains("Remaning time : 00:3", Show());
-        Wait(29f);
-        Assert.Contains("Remaning time : [aa0000]00:", Show());
-
         Play("R1L4", "Cessna");
         Run(TakeOff + "\nwait 1");
         string follow = Show();
@@ -73,11 +67,21 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void MissionsFailOutOfTimeOutOfDistanceLosingTheRaceOrTheWingWalker()
+    public void MissionsFailOutOfTimeOfTheMissionOrTheObjectiveOutOfDistanceLosingTheRaceOrTheWingWalker()
     {
         Play("R0L2", "Cub");
         Object.FindObjectOfType<MissionController>().RemaningTime = 20f;
-        Wait(20f);
+        Wait(19f);
+        Assert.DoesNotContain("Out of time", Show());
+        Wait(1f);
+        Assert.Contains("Out of time\nTry a faster airplane", Show());
+
+        Play("R2L0", "Cub");
+        Run(TakeOff.Replace("wait 7", "wait 2"));
+        Assert.Contains("Remaning time : 00:3", Show());
+        Wait(29f);
+        Assert.Contains("Remaning time : [aa0000]00:", Show());
+        Wait(10f);
         Assert.Contains("Out of time\nTry a faster airplane", Show());
 
         Play("R1L4", "Cub");
@@ -94,10 +98,11 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void RetryRestoresThePlaneAndTheTimeSavedAtTheCheckpoint()
+    public void RetryRestoresThePlaneAndTheTimeSavedAtTheCheckpointAndCostsStarThree()
     {
         Play("R0L2", "Cub");
         Run(TakeOff + "\nwait 15");
+        Assert.Contains("\"Checkpoint!\"", Show());
         float saved = Object.FindObjectOfType<MissionController>().RemaningTime;
         Run("tilt 0 -1 -1\nwait 10\ntilt 0 0 -1");
         Assert.True(Object.FindObjectOfType<MissionController>().RemaningTime < saved - 3f);
@@ -105,7 +110,10 @@ public class MissionTests : GameTest
         Wait(1.5f);
         Assert.InRange(Object.FindObjectOfType<MissionController>().RemaningTime, saved - 2f, saved + 5f);
         Assert.InRange(Plane.Position.z, 1150f, 1300f);
+        Assert.Equal(Airplane.State.Flying, Plane.GetCurrentState());
         Assert.Contains("\"Try again\"", Show());
+        Run("wait 27\ntilt 0.5 0 -1\nwait 17\ntilt 0 -0.06 -1\nwait 52\nslide HudScreen._throttleBar 0\ntap HudScreen.ToggleBrakes\nwait 8");
+        Assert.Contains("\"Reward: 470\"\n  sprite star 1 white\n  button Continue", Show());
     }
 
     [Fact]

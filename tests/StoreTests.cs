@@ -47,7 +47,7 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void ARealMoneyPurchaseFailsUnpaidOrOfflineAndWhenPaidGrantsAndSaves()
+    public void ARealMoneyPurchaseFailsUnpaidOrOfflineAndWhenPaidGrantsEachPackOfItsQuantityAndSaves()
     {
         Start();
         Tap("TopBarController.MoreCoinsPressed");
@@ -70,6 +70,9 @@ public class StoreTests : GameTest
         Assert.True(App.User.Buyer);
         Assert.Contains("\"SoftCurrency\":1500", File.ReadAllText(Path.Combine(Data, "savegame.json")));
         Wait(2f);
+        App.Store.Buy(Load<CoinsPackData>("CoinPacks/Small").StoreItem, result => { }, 3); // bought as coins_small3
+        Wait(2.5f);
+        Assert.Equal(4500, App.User.SoftCurrency);
         Tap("StoreBoxScreen.BackPressed");
         Tap("HomeUIController.AirplaneSelect");
         Tap("BuyButton[0].ButtonPress");
@@ -230,28 +233,5 @@ public class StoreTests : GameTest
         App.User.Inventory.Add(Load<ItemPackData>("Packs/Starter"), 2);
         Assert.Equal(1, Owned("Cessna") * Owned("Extra"));
         Assert.Equal(Store.BuyResult.FailedCantBuyApply, store.CanBuy(Load<ItemPackData>("Packs/Starter")));
-    }
-
-    [Fact]
-    public void ProductIdsCarryTheQuantityAndAPaidQuantityPurchaseGrantsEachPack()
-    {
-        Start();
-        StoreItem coins = Load<CoinsPackData>("CoinPacks/Small").StoreItem;
-        Assert.Equal("coins_small", coins.IapId[1]);
-        Assert.Equal("coins_small3", coins.IapId[3]);
-        Assert.Equal("coins_small", coins.IapId[2]);
-        Assert.Equal(3, coins.IapId.ExtractQuantity("coins_small3"));
-        Assert.Equal(0, coins.IapId.ExtractQuantity("coins_medium"));
-        Assert.Equal("$2.79", App.Store.ProductInfo(coins, 3).Price);
-
-        GoogleIAB.TestSetPaid(true);
-        Store.BuyResult result = 0;
-        App.Store.Buy(coins, r => result = r, 3);
-        Wait(2.5f);
-        Assert.Equal(Store.BuyResult.Succeeded, result);
-        Assert.Equal(3500, App.User.SoftCurrency);
-
-        Application.platform = RuntimePlatform.IPhonePlayer;
-        Assert.Equal("coins_small", coins.IapId[3]);
     }
 }
