@@ -127,7 +127,6 @@ public class Airplane : MonoBehaviour
     public float Heading { get { return _heading; } }
     public bool BrakesEnabled { get { return _brakes; } }
     public bool LandingGearEnabled { get { return _gearDown; } }
-    public bool EngineOn { get { return _engineOn; } }
 
     private float LiftOffSpeed { get { return _data.CruiseSpeedStart / Knots; } }
     private float MaxSpeed { get { return _data.CruiseSpeedEnd * 1.15f / Knots; } }

@@ -3,14 +3,10 @@ using Xunit;
 
 public class FlightRuleTests : GameTest
 {
-
-
     private void StartFirstLevel(string airplane)
     {
         Start();
-        AirplaneData data = Resources.Load<AirplaneData>("Airplanes/" + airplane);
-        App.User.Inventory.Add(data);
-        App.User.SelectedAirplane = data;
+        Equip(airplane);
         Tap("HomeUIController.MissionSelect");
         Wait(7f);
         Run(TakeOff + "\nwait 5");

@@ -5,8 +5,6 @@ using Xunit;
 
 public class FlightTests : GameTest
 {
-
-
     /// <summary>
     /// Region 0 level 0 from Play, past the overview and the tutorial's first tips.
     /// </summary>

@@ -27,9 +27,7 @@ public class FreeFlightTests : GameTest
             Win("Levels/R0L1", "111");
             App.User.Regions[1].Unlock();
             App.User.SoftCurrency = coins;
-            AirplaneData data = Resources.Load<AirplaneData>("Airplanes/" + airplane);
-            App.User.Inventory.Add(data);
-            App.User.SelectedAirplane = data;
+            Equip(airplane);
             UnityEngine.Random.seed = seed;
             Tap("HomeUIController.MissionSelect");
             Tap("ModeSelectController.OnFreeflightSelected");
@@ -67,8 +65,6 @@ public class FreeFlightTests : GameTest
         }
         Assert.Equal(Airplane.State.Landed, Plane.GetCurrentState());
     }
-
-
 
     [Fact]
     public void ItStartsAtARandomSpotWithTheTipAndTheRadioMessagesInTurnAnAmphibianOnItsFloats()

@@ -36,6 +36,14 @@ public abstract class GameTest : IDisposable
 
     protected static Airplane Plane { get { return UnityEngine.Object.FindObjectOfType<Airplane>(); } }
 
+    /// <summary>Gives the user the airplane and selects it.</summary>
+    protected static void Equip(string airplane)
+    {
+        AirplaneData data = Resources.Load<AirplaneData>("Airplanes/" + airplane);
+        App.User.Inventory.Add(data);
+        App.User.SelectedAirplane = data;
+    }
+
     /// <summary>Full throttle, pull up for 7 s, level off.</summary>
     protected const string TakeOff = "slide HudScreen._throttleBar 1\nwait 6\ntilt 0 0.5 -1\nwait 7\ntilt 0 0 -1";
 

@@ -147,8 +147,7 @@ public class MenuTests : GameTest
         Win("Levels/R1L3", "100");
         App.User.Regions[2].Unlock();
         App.User.SoftCurrency = 1234;
-        App.User.Inventory.Add(Resources.Load<AirplaneData>("Airplanes/Glider"));
-        App.User.SelectedAirplane = Resources.Load<AirplaneData>("Airplanes/Glider");
+        Equip("Glider");
         App.SaveGame();
 
         Start();

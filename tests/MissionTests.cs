@@ -3,22 +3,23 @@ using Xunit;
 
 public class MissionTests : GameTest
 {
-
-
-
     /// <summary>
     /// Plays the level with the airplane, past the overview.
     /// </summary>
     private void Play(string level, string airplane)
     {
         Start();
-        AirplaneData data = Resources.Load<AirplaneData>("Airplanes/" + airplane);
-        App.User.Inventory.Add(data);
-        App.User.SelectedAirplane = data;
+        Equip(airplane);
         LevelData levelData = Resources.Load<LevelData>("Levels/" + level);
         App.User.Regions.SelectedLevel = levelData;
         App.PlayLevel(levelData);
         Wait(4f);
+    }
+
+    /// <summary>The airspeed in the airplane's line that show prints.</summary>
+    private static int Knots(string shown)
+    {
+        return int.Parse(System.Text.RegularExpressions.Regex.Match(shown, @"airplane: \w+, (\d+) kt").Groups[1].Value);
     }
 
     [Fact]
@@ -43,8 +44,12 @@ public class MissionTests : GameTest
 
         Play("R1L3", "Seaplane");
         Run(TakeOff.Replace("wait 7", "wait 12"));
-        Assert.Contains("Engine failure! Glide down and land", Show());
-        Assert.False(Plane.EngineOn);
+        string failed = Show();
+        Assert.Contains("Engine failure! Glide down and land", failed);
+        Wait(5f);
+        string gliding = Show();
+        Assert.Contains("throttle 1.00", gliding);
+        Assert.True(Knots(gliding) < Knots(failed)); // at full throttle it slows: the engine is off
 
         Play("R2L3", "Glider");
         Assert.True(((GameObject)Ui.Get(Object.FindObjectOfType<HudScreen>(), "_wingAngle")).activeSelf);

@@ -26,10 +26,7 @@ public class StreamingTests : GameTest
                 made.Add(e.Instance);
             }
         }
-        foreach (string line in "slide HudScreen._throttleBar 1|wait 6|tilt 0 0.5 -1|wait 7|tilt 0 0 -1|wait 30".Split('|'))
-        {
-            Program.Execute(line.Split(' '));
-        }
+        Run(TakeOff + "\nwait 30");
         Assert.Contains("scenery: 8 streamed", Show()); // at z 2027: rows 3 and 4 only
         for (int z = 0; z < 5; z++)
         {

@@ -31,14 +31,6 @@ namespace UnityEngine
             Engine.RunFrame(step);
         }
 
-        public static void RunFrames(float seconds, float step)
-        {
-            for (float t = 0f; t < seconds - step * 0.5f && !QuitRequested; t += step)
-            {
-                Engine.RunFrame(step);
-            }
-        }
-
         public static void SendApplicationPause(bool paused)
         {
             Engine.Broadcast("OnApplicationPause", paused);
