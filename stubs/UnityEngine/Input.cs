@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input: the tilt and the keys hold what the host sets.
+// Stand-in for Unity's UnityEngine.Input: the tilt holds what the host sets; the host presses no keys.
 using System.Collections.Generic;
 
 namespace UnityEngine
