@@ -16,7 +16,6 @@ public class FlightTests : GameTest
     }
 
     private const string RingAndBack = "wait 40\ntilt 0.5 0 -1\nwait 17\ntilt 0 -0.06 -1\nwait 52";
-    private const string Stop = "slide HudScreen._throttleBar 0\ntap HudScreen.ToggleBrakes\nwait 8";
 
     [Fact]
     public void TheLevelShowsItsLocationThenTheHudWithThePlaneOnTheRunway()

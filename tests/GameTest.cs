@@ -47,6 +47,9 @@ public abstract class GameTest : IDisposable
     /// <summary>Full throttle, pull up for 7 s, level off.</summary>
     protected const string TakeOff = "slide HudScreen._throttleBar 1\nwait 6\ntilt 0 0.5 -1\nwait 7\ntilt 0 0 -1";
 
+    /// <summary>Throttle off and brakes on, then 8 s to stop.</summary>
+    protected const string Stop = "slide HudScreen._throttleBar 0\ntap HudScreen.ToggleBrakes\nwait 8";
+
     /// <summary>Runs the example's commands, one a line.</summary>
     protected static void Run(string script)
     {

@@ -61,11 +61,11 @@ public class MissionTests : GameTest
         Play("R0L1", "Cub");
         Run(TakeOff.Replace("wait 7", "wait 5") + "\nwait 22");
         Assert.Contains("\"Star collected!\"", Show());
-        Run("wait 12\ntilt -0.5 0 -1\nwait 17\ntilt 0 -0.06 -1\nwait 52\nslide HudScreen._throttleBar 0\ntap HudScreen.ToggleBrakes\nwait 8");
+        Run("wait 12\ntilt -0.5 0 -1\nwait 17\ntilt 0 -0.06 -1\nwait 52\n" + Stop);
         Assert.Contains("sprite star 1 white\n  sprite star 2 white\n  sprite star 3 white", Show());
 
         Play("R0L3", "Cessna");
-        Run(TakeOff.Replace("wait 7", "wait 11") + "\ntilt -0.5 0 -1\nwait 17\ntilt 0 -0.09 -1\nwait 52\nslide HudScreen._throttleBar 0\ntap HudScreen.ToggleBrakes\nwait 8");
+        Run(TakeOff.Replace("wait 7", "wait 11") + "\ntilt -0.5 0 -1\nwait 17\ntilt 0 -0.09 -1\nwait 52\n" + Stop);
         Assert.Contains("[MissionCompleteScreen]", Show());
         Assert.Equal(new Vector3(60f, 20f, 200f), Camera.main.transform.position);
         Assert.Equal(new Vector3(0f, 5f, 300f), Plane.Position);
@@ -117,7 +117,7 @@ public class MissionTests : GameTest
         Assert.InRange(Plane.Position.z, 1150f, 1300f);
         Assert.Equal(Airplane.State.Flying, Plane.GetCurrentState());
         Assert.Contains("\"Try again\"", Show());
-        Run("wait 27\ntilt 0.5 0 -1\nwait 17\ntilt 0 -0.06 -1\nwait 52\nslide HudScreen._throttleBar 0\ntap HudScreen.ToggleBrakes\nwait 8");
+        Run("wait 27\ntilt 0.5 0 -1\nwait 17\ntilt 0 -0.06 -1\nwait 52\n" + Stop);
         Assert.Contains("\"Reward: 470\"\n  sprite star 1 white\n  button Continue", Show());
     }
 
