@@ -35,15 +35,16 @@ public class StoreTests : GameTest
     public void APackBoughtWithCoinsIsGrantedAndSavedAndThenCannotBeBoughtAgain()
     {
         Start();
-        App.User.SoftCurrency = 5000;
+        App.User.SoftCurrency = 7000;
         Tap("HomeUIController.AirplaneSelect");
+        Assert.Equal(Store.BuyResult.FailedCantBuyApply, App.Store.CanBuy(Load<ItemPackData>("Packs/Adventure"), 2));
         Tap("BuyButton[1].ButtonPress");
-        Assert.Equal(1500, App.User.SoftCurrency);
+        Assert.Equal(3500, App.User.SoftCurrency);
         Assert.Equal(1, Owned("Glider") * Owned("Seaplane"));
         Assert.Contains("\"seaplane\":{\"Amount\":1}", File.ReadAllText(Path.Combine(Data, "savegame.json")));
         Tap("BuyButton[1].ButtonPress");
         Assert.Contains("Already owned", Show());
-        Assert.Equal(1500, App.User.SoftCurrency);
+        Assert.Equal(3500, App.User.SoftCurrency);
     }
 
     [Fact]

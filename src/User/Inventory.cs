@@ -396,17 +396,13 @@ namespace User
                 return false;
             }
 
-            // Each entry is checked against the current amount, not against what earlier repeats
-            // would have added. Example: a pack of 4 with max 10 and 4 held passes for quantity 2,
-            // though adding yields 10, not 12.
-            while (amount-- > 0)
+            // Each entry is checked for all repeats at once. Example: a pack of 4 with max 10 and 4
+            // held fails for quantity 2, as adding would yield 12.
+            foreach (var item in pack.Items)
             {
-                foreach (var item in pack.Items)
+                if (!CanAdd(item.Item, item.Amount * amount, out exceeded))
                 {
-                    if (!CanAdd(item.Item, item.Amount, out exceeded))
-                    {
-                        return false;
-                    }
+                    return false;
                 }
             }
 
@@ -447,9 +443,8 @@ namespace User
         public void ClearNotify<T>()
             where T : InventoryItemData
         {
-            // This matches the exact type only, so subclasses of T stay flagged; GetNotify<T>
-            // returns them as well.
-            _notify.RemoveWhere(i => i.GetType() == typeof(T));
+            // Clears T and its subclasses, the items GetNotify<T> returns.
+            _notify.RemoveWhere(i => i is T);
         }
 
         private enum SaveTag
