@@ -227,9 +227,9 @@ public class AirplaneSelectUIController : UIScreen {
                     var popupScreen = _screenController.GetScreen<InfoPopupScreen>();
                     popupScreen.Show();
                     popupScreen.Setup("You need more coins", "Do you want to get more?", "No", "Get Coins");
-                    // These handlers are added on every shortfall and removed only in
-                    // NoCoinsRegisters, when the popup is cancelled.
-                    popupScreen.EventButtonPressed += MoreCoinsPressed;
+                    // These handlers are added on every shortfall and removed in
+                    // NoCoinsRegisters or NoCoinsGetCoins, whichever button is pressed.
+                    popupScreen.EventButtonPressed += NoCoinsGetCoins;
                     popupScreen.EventCancelPressed += NoCoinsRegisters;
                     RefreshItems();
                     break;
@@ -243,9 +243,16 @@ public class AirplaneSelectUIController : UIScreen {
         });
     }
 
+    void NoCoinsGetCoins() {
+        var popupScreen = _screenController.GetScreen<InfoPopupScreen>();
+        popupScreen.EventButtonPressed -= NoCoinsGetCoins;
+        popupScreen.EventCancelPressed -= NoCoinsRegisters;
+        MoreCoinsPressed();
+    }
+
     void NoCoinsRegisters() {
         var popupScreen = _screenController.GetScreen<InfoPopupScreen>();
-        popupScreen.EventButtonPressed -= MoreCoinsPressed;
+        popupScreen.EventButtonPressed -= NoCoinsGetCoins;
         popupScreen.EventCancelPressed -= NoCoinsRegisters;
 
         // Delayed so the tip popup opens after the current popup has closed; the method is called

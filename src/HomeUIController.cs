@@ -39,8 +39,8 @@ public class HomeUIController : MonoBehaviour {
         _screenController.ShowScreen<HangarScreen>();
     }
 
-    void Awake() {
-        // Subscribed in Awake and removed in OnDisable; the validity check avoids recreating App
+    void OnEnable() {
+        // Subscribed in OnEnable and removed in OnDisable; the validity check avoids recreating App
         // while it is being torn down at quit.
         App.RemoteConfig.Changed += OnRemoteConfigChanged;
     }

@@ -76,7 +76,7 @@ public class MissionButtonsListItem : MonoBehaviour
 		if (_freeFlightLockedGroup != null)
 		{
 			TimeSpan time = TimeSpan.FromSeconds(App.User.TotalFlightTime);
-			_freeFlightFlightTimeLabel.text = string.Format("Total flight time : {0:d2}:{1:d2}", time.Hours, time.Minutes);
+			_freeFlightFlightTimeLabel.text = string.Format("Total flight time : {0:d2}:{1:d2}", (int)time.TotalHours, time.Minutes);
 			// The free-flight lock only shows for an unlocked region; a locked region already
 			// shows its own overlay.
 			_freeFlightLockedGroup.SetActive(App.User.TotalStars() < _region.FreeFlight.StarsNeeded && region.IsUnlocked);

@@ -42,7 +42,7 @@ public class RescueArea : MissionArea
         {
             return hit.point;
         }
-        // If the ray hits nothing, the capsule's local center is returned as the position.
-        return capsule.center;
+        // If the ray hits nothing, the capsule's center is returned as the position.
+        return capsule.transform.position + capsule.center;
     }
 }
