@@ -163,7 +163,7 @@ public class AirplaneSelectUIController : UIScreen {
 
         _maxSpeedBar.value = hangarAirplane.MaxSpeed;
         _handlingBar.value = hangarAirplane.Handling;
-        _weightBar.value = hangarAirplane.Weight;;
+        _weightBar.value = hangarAirplane.Weight;
         _seatsLabel.text = airplane.PassengersCapacity.ToString();
     }
 
@@ -281,14 +281,14 @@ public class AirplaneSelectUIController : UIScreen {
         GameObject newBtn;
         foreach(var item in items) {
             newBtn = InstantiateListItem(ref pos, _listItem, _listAnchor.transform);
-            var airCrannBtn = newBtn.GetComponent<AirplaneButton>();
+            var airplaneButton = newBtn.GetComponent<AirplaneButton>();
             if(item == _recommended) {
-                airCrannBtn.Setup(item, true);
+                airplaneButton.Setup(item, true);
             }
             else {
-                airCrannBtn.Setup(item, false);
+                airplaneButton.Setup(item, false);
             }
-            airCrannBtn.EventAirplaneSelected += OnAirplaneSelected;
+            airplaneButton.EventAirplaneSelected += OnAirplaneSelected;
         }
     }
     

@@ -110,7 +110,7 @@ public class HudScreen : UIScreen
 
 		// Converts real screen pixels to NGUI virtual pixels; e.g. activeHeight 720 on a
 		// 1440-pixel-high screen gives 0.5, so a 2560-wide screen is 1280 units wide.
-		_ratio = (float)(_mRoot.activeHeight / (float)Screen.height);
+		_ratio = _mRoot.activeHeight / (float)Screen.height;
 		_width = Mathf.Ceil (Screen.width * _ratio);
 		_height = Mathf.Ceil (Screen.height * _ratio);
 
@@ -598,20 +598,20 @@ public class HudScreen : UIScreen
 	}
 
 	// Change the displayed position on the race, depending on the input position;
-	public void ChangePosition(int obj)
+	public void ChangePosition(int position)
 	{
 		if(!_racePositionLabel.gameObject.activeSelf)
 			_racePositionLabel.gameObject.SetActive(true);
 
-		if(obj==1){
-			_racePositionLabel.text = obj.ToString() + "st";
-		}else if(obj==2){
-			_racePositionLabel.text = obj.ToString() + "nd";
-		}else if(obj==3){
-			_racePositionLabel.text = obj.ToString() + "rd";
+		if(position==1){
+			_racePositionLabel.text = position.ToString() + "st";
+		}else if(position==2){
+			_racePositionLabel.text = position.ToString() + "nd";
+		}else if(position==3){
+			_racePositionLabel.text = position.ToString() + "rd";
 		}else{
 			// Every other number gets "th", including 21, 22 and 23.
-			_racePositionLabel.text = obj.ToString() + "th";
+			_racePositionLabel.text = position.ToString() + "th";
 		}
 	}
 

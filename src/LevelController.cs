@@ -634,7 +634,7 @@ public class LevelController : MonoBehaviour
 		Camera.main.transform.rotation = _missionController.OverviewCameraPosition.rotation;
 		
 		_homeScreen.Show();
-		_homeScreen.SetLocationDescription((App.LastPlayedLevel.GetData<MissionData>()).Location);
+		_homeScreen.SetLocationDescription(App.LastPlayedLevel.GetData<MissionData>().Location);
 		
 		SpawnAirplane(_missionController.AirplaneSpawnPoint);
 		
@@ -907,7 +907,7 @@ public class LevelController : MonoBehaviour
 	/// </summary>
 	int ApplyReward(bool star1, bool star2, bool star3)
 	{	
-		MissionData data = (App.User.Regions.SelectedLevel as MissionData);
+		MissionData data = App.User.Regions.SelectedLevel as MissionData;
 				
 		int reward = data.FixedReward;
 		if (star1 && !data.Star1IsCompleted)
@@ -1249,9 +1249,9 @@ public class LevelController : MonoBehaviour
 		}
 	}
 	
-	void ChangedRacePosition(int obj)
+	void ChangedRacePosition(int position)
 	{
-		_hudScreen.ChangePosition(obj);
+		_hudScreen.ChangePosition(position);
 	}
 	
 	void ShowHud()
@@ -1723,7 +1723,7 @@ public class LevelController : MonoBehaviour
 		{
 			_timeScale = 1;
 		}
-		Time.timeScale = _timeScale * 1f;
+		Time.timeScale = _timeScale;
 	}
 	
 	/// <summary>

@@ -109,10 +109,10 @@ public class MissionButtonsListItem : MonoBehaviour
 		}
 		else
 		{
-			var collectionBriefing = GetComponentInParent<ScreenController>().GetScreen<MissionBriefingController>();
+			var briefing = GetComponentInParent<ScreenController>().GetScreen<MissionBriefingController>();
 
-			collectionBriefing.Show();
-			collectionBriefing.Setup(missionData);
+			briefing.Show();
+			briefing.Setup(missionData);
 
 			TipSystemManager.Hide("StartMission", 0f);
 		}

@@ -261,11 +261,11 @@ public class MissionSelectController : UIScreen
 
 	void MoreCoinsPressed()
 	{
-		StoreBoxScreen _storeBoxScreen = GetComponentInParent<ScreenController>().GetScreen<StoreBoxScreen>();
-		if (!_storeBoxScreen.IsActive())
+		StoreBoxScreen storeBoxScreen = GetComponentInParent<ScreenController>().GetScreen<StoreBoxScreen>();
+		if (!storeBoxScreen.IsActive())
 		{
 			GetComponentInParent<ScreenController>().ShowScreen<StoreBoxScreen>();
-			_storeBoxScreen.ShowCoins();
+			storeBoxScreen.ShowCoins();
 		}
 	}
 
@@ -310,7 +310,7 @@ public class MissionSelectController : UIScreen
 			}
 		}
 		if (_ComingSoonlistItem != null)
-			region = InstantiateListItem(ref pos, _ComingSoonlistItem, _listAnchor.transform);
+			InstantiateListItem(ref pos, _ComingSoonlistItem, _listAnchor.transform);
 	}
 
 	GameObject InstantiateListItem(ref float pos, GameObject item, Transform parent)

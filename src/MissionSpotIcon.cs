@@ -60,9 +60,9 @@ public class MissionSpotIcon : MonoBehaviour
     /// </summary>
     public void SetMissionType(MissionSpot.MissionType missionType)
     {
-        foreach (var icons in _icons)
+        foreach (var icon in _icons)
         {
-            icons.Icon.SetActive(icons.Type == missionType);
+            icon.Icon.SetActive(icon.Type == missionType);
         }
     }
 

@@ -107,11 +107,11 @@ public class ModeSelectController : UIScreen
 
 	void MoreCoinsPressed()
 	{
-		StoreBoxScreen _storeBoxScreen = GetComponentInParent<ScreenController>().GetScreen<StoreBoxScreen>();
-		if (!_storeBoxScreen.IsActive())
+		StoreBoxScreen storeBoxScreen = GetComponentInParent<ScreenController>().GetScreen<StoreBoxScreen>();
+		if (!storeBoxScreen.IsActive())
 		{
 			GetComponentInParent<ScreenController>().ShowScreen<StoreBoxScreen>();
-			_storeBoxScreen.ShowCoins();
+			storeBoxScreen.ShowCoins();
 		}
 	}
 }
