@@ -92,8 +92,7 @@ public class AcrobaticMissionObjective : MissionObjective
         var angle = transform.eulerAngles.z;
 
         var destRotation = _airplane.transform.eulerAngles.z;
-        var rotation = Mathf.DeltaAngle(angle, destRotation);
-        return rotation;
+        return Mathf.DeltaAngle(angle, destRotation);
     }
 
     bool AirplaneStateValid(Airplane airplane)

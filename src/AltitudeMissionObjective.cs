@@ -27,8 +27,7 @@ public class AltitudeMissionObjective : MissionObjective
 
         if (_airplane != null)
         {
-            var valid = (_airplane.transform.position.y >= _targetAltitude);
-            if (valid)
+            if (_airplane.transform.position.y >= _targetAltitude)
             {
                 NotifyCompleted();
             }

@@ -22,9 +22,9 @@ class CoinPackCard : MonoBehaviour {
 		_gameCoins.text = String.Format("{0:N0}", ((SoftCurrencyStoreItem)_coinPacks.StoreItem).Amount);
 		_textures.mainTexture = _coinPacks.Thumbnail2D;
 		_packName.text = _coinPacks.Name;
-		var productInfo = App.Store.ProductInfo( (SoftCurrencyStoreItem)_coinPacks.StoreItem );
+		var productInfo = App.Store.ProductInfo( _coinPacks.StoreItem );
 		if( productInfo != null ) {
-			_realPrices.text = ( "" + productInfo.CurrencyCode + " " + productInfo.Price );
+			_realPrices.text = ( productInfo.CurrencyCode + " " + productInfo.Price );
 		}
 		else {
 			_realPrices.text = ( "$" );

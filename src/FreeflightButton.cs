@@ -20,8 +20,7 @@ public class FreeflightButton : MonoBehaviour {
     public void Setup(int starsNeeded) {
         _starsNeededlabel.text = starsNeeded.ToString();
         _lockedGroup.SetActive(App.User.TotalStars() < starsNeeded);
-        int count = App.User.TotalLoons;
-        _ballonCountlabel.text = count.ToString();
+        _ballonCountlabel.text = App.User.TotalLoons.ToString();
     }
 
     public void OnClick() {

@@ -181,33 +181,33 @@ public class MissionSpot : MonoBehaviour
     /// </summary>
     void RandomMissionType()
     {
-        var opciones = new List<int>();
+        var opciones = new List<MissionType>();
         if (SpotType == SpotPlaceType.Water && !App.User.SelectedAirplane.LandOnWater)
         {
-            opciones.AddRange(new[] { (int)MissionType.None });
+            opciones.AddRange(new[] { MissionType.None });
         }
         else if (SpotType == SpotPlaceType.Ground && App.User.SelectedAirplane.IsWater)
         {
-            opciones.AddRange(new[] { (int)MissionType.None });
+            opciones.AddRange(new[] { MissionType.None });
         }
         else if (App.User.SelectedAirplane.IsGlider)
         {
-            opciones.AddRange(new[] { (int)MissionType.None, (int)MissionType.Coin });
+            opciones.AddRange(new[] { MissionType.None, MissionType.Coin });
         }
         else if (App.User.SelectedAirplane.IsWater)
         {
-            opciones.AddRange(new[] { (int)MissionType.None, (int)MissionType.Rescue, (int)MissionType.Drop, (int)MissionType.Coin, (int)MissionType.PassengerWater });
+            opciones.AddRange(new[] { MissionType.None, MissionType.Rescue, MissionType.Drop, MissionType.Coin, MissionType.PassengerWater });
         }
         else if (App.User.SelectedAirplane.IsAmphibius)
         {
-            opciones.AddRange(new[] { (int)MissionType.None, (int)MissionType.Rescue, (int)MissionType.Drop, (int)MissionType.PassengerWater });
+            opciones.AddRange(new[] { MissionType.None, MissionType.Rescue, MissionType.Drop, MissionType.PassengerWater });
         }
         else
         {
-            opciones.AddRange(new[] { (int)MissionType.None, (int)MissionType.Passenger, (int)MissionType.Rescue, (int)MissionType.Drop });
+            opciones.AddRange(new[] { MissionType.None, MissionType.Passenger, MissionType.Rescue, MissionType.Drop });
         }
         // The int overload of Random.Range excludes the upper bound, so every index is valid.
-        SetMissionType((MissionType)opciones[UnityEngine.Random.Range(0, opciones.Count)]);
+        SetMissionType(opciones[UnityEngine.Random.Range(0, opciones.Count)]);
     }
 
     /// <summary>

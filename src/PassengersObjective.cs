@@ -57,8 +57,7 @@ public class PassengersObjective : FreeFlightObjective
     void OnLandedFrom(MissionSpot spot)
     {
         var capacity = App.User.SelectedAirplane.PassengersCapacity;
-        var number = Mathf.Min(capacity, ProgressTotal - ProgressPartial);
-        _passengersOnBoard = number;
+        _passengersOnBoard = Mathf.Min(capacity, ProgressTotal - ProgressPartial);
         ProgressPrepare(_passengersOnBoard);
     }
 
