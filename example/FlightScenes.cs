@@ -139,7 +139,7 @@ public static class FlightScenes
             Ui.Set(info, "_clip", clip);
         }
         MenuScenes.Popup(root);
-        ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Tips"))).transform.parent = root;
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Tips")).transform.parent = root;
         return root;
     }
 

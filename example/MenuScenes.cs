@@ -40,7 +40,7 @@ public static class MenuScenes
         Ui.Button("Back", store.transform, store, "BackPressed");
         StoreBox(store);
 
-        GameObject tips = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Tips"));
+        GameObject tips = Object.Instantiate(Resources.Load<GameObject>("Tips"));
         tips.transform.parent = root.transform;
         return root.transform;
     }
@@ -72,7 +72,7 @@ public static class MenuScenes
         Transform coins = ((GameObject)Ui.Get(store, "_coins")).transform;
         foreach (string name in new[] { "Small", "Medium", "Large" })
         {
-            // CoinPackCard is internal to the game, as its first-commit file declares it.
+            // CoinPackCard is internal to the game (declared without public), so it is looked up by name.
             MonoBehaviour card = (MonoBehaviour)Ui.Object("CoinPack" + name, coins).AddComponent(System.Type.GetType("CoinPackCard, Game"));
             Ui.Set(card, "_coinPacks", Resources.Load<CoinsPackData>("CoinPacks/" + name));
             Ui.Fill(card);
@@ -108,9 +108,9 @@ public static class MenuScenes
         return buy;
     }
 
-    private static void Move(MonoBehaviour screen, string field, string into)
+    private static void Move(MonoBehaviour owner, string field, string into)
     {
-        ((Component)Ui.Get(screen, field)).transform.parent = ((GameObject)Ui.Get(screen, into)).transform;
+        ((Component)Ui.Get(owner, field)).transform.parent = ((GameObject)Ui.Get(owner, into)).transform;
     }
 
     public static UISprite Sprite(string name, Transform parent, string spriteName)

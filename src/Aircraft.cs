@@ -19,7 +19,7 @@ public class Aircraft : MonoBehaviour
 
     public float GetAirspeedKnots()
     {
-        return _airplane.Speed * Airplane.Knots;
+        return _airplane.Speed * Airplane.MetersPerSecondToKnots;
     }
 
     public float GetRateOfClimbFPM()

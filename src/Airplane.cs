@@ -76,7 +76,7 @@ public class Airplane : MonoBehaviour
         }
     }
 
-    public const float Knots = 1.94384f;
+    public const float MetersPerSecondToKnots = 1.94384f;
     private const float Gravity = 9.81f;
     private const float MaxPitch = 20f;
     private const float MaxRoll = 45f;
@@ -128,8 +128,8 @@ public class Airplane : MonoBehaviour
     public bool BrakesEnabled { get { return _brakes; } }
     public bool LandingGearEnabled { get { return _gearDown; } }
 
-    private float LiftOffSpeed { get { return _data.CruiseSpeedStart / Knots; } }
-    private float MaxSpeed { get { return _data.CruiseSpeedEnd * 1.15f / Knots; } }
+    private float LiftOffSpeed { get { return _data.CruiseSpeedStart / MetersPerSecondToKnots; } }
+    private float MaxSpeed { get { return _data.CruiseSpeedEnd * 1.15f / MetersPerSecondToKnots; } }
 
     private void Awake()
     {

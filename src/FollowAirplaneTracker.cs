@@ -20,7 +20,7 @@ public class FollowAirplaneTracker
     private readonly float _maxDistance;
     private readonly float _toleranceNear;
     private readonly float _toleranceFar;
-    private float _outside;
+    private float _outsideTime;
 
     public FollowAirplaneTracker(Transform airplane, Transform target, float minDistance, float maxDistance, float toleranceNear, float toleranceFar)
     {
@@ -41,11 +41,11 @@ public class FollowAirplaneTracker
         bool near = distance < _minDistance;
         if (!near && distance <= _maxDistance)
         {
-            _outside = 0f;
+            _outsideTime = 0f;
             return State.Good;
         }
-        _outside += GameTime.DeltaTime;
-        if (_outside > (near ? _toleranceNear : _toleranceFar))
+        _outsideTime += GameTime.DeltaTime;
+        if (_outsideTime > (near ? _toleranceNear : _toleranceFar))
         {
             return State.Fail;
         }

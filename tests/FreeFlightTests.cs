@@ -125,9 +125,9 @@ public class FreeFlightTests : GameTest
         FlyToValley(MissionSpot.MissionType.Rescue);
         Tap("UIEventListener[0].OnClick");
         RescueArea area = UnityEngine.Object.FindObjectOfType<RescueArea>();
-        Transform[] character = area.GetComponentsInChildren<Transform>();
-        Assert.Equal(2, character.Length);
-        Assert.InRange(Vector3.Distance(character[1].position, area.transform.position), 0f, 200f);
+        Transform[] transforms = area.GetComponentsInChildren<Transform>();
+        Assert.Equal(2, transforms.Length);
+        Assert.InRange(Vector3.Distance(transforms[1].position, area.transform.position), 0f, 200f);
         Assert.Contains("\"Rescue Spot signal received\"", Show());
         Plane.transform.position = area.transform.position;
         Wait(1f);
