@@ -6,8 +6,6 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public static UITweener current;
-
     public bool ignoreTimeScale = true;
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -26,10 +24,7 @@ public abstract class UITweener : MonoBehaviour
 
         // Disabled first, so that a callback may start it again.
         enabled = false;
-        UITweener before = current;
-        current = this;
         EventDelegate.Execute(onFinished);
-        current = before;
     }
 
     public void ResetToBeginning()

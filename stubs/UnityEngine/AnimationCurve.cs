@@ -8,12 +8,6 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-        }
     }
 
     [Serializable]
@@ -24,19 +18,6 @@ namespace UnityEngine
         public AnimationCurve()
         {
             keys = new Keyframe[0];
-        }
-
-        public AnimationCurve(params Keyframe[] keys)
-        {
-            if (keys == null)
-            {
-                this.keys = new Keyframe[0];
-            }
-            else
-            {
-                this.keys = new Keyframe[keys.Length];
-                Array.Copy(keys, this.keys, keys.Length);
-            }
         }
 
         public float Evaluate(float time)
@@ -62,7 +43,5 @@ namespace UnityEngine
             }
             return keys[count - 1].value;
         }
-
-        // Unity gives flat tangents here; this stand-in evaluates linearly between the two keys.
     }
 }

@@ -52,11 +52,6 @@ namespace UnityEngine
             Engine.RequestLevel(name);
         }
 
-        public static void LoadLevel(int index)
-        {
-            Engine.RequestLevel(index >= 0 && index < Engine.sceneOrder.Count ? Engine.sceneOrder[index] : index.ToString());
-        }
-
         public static void OpenURL(string url)
         {
             Debug.Log("OpenURL " + url);

@@ -6,8 +6,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         [SerializeField] private AudioClip _clip;
-        [SerializeField] private float _volume = 1f;
-        [SerializeField] private float _pitch = 1f;
         [SerializeField] private bool _loop;
         private bool _playing;
 
@@ -15,8 +13,6 @@ namespace UnityEngine
         public readonly List<AudioClip> played = new List<AudioClip>();
 
         public AudioClip clip { get { return _clip; } set { _clip = value; } }
-        public float volume { get { return _volume; } set { _volume = value; } }
-        public float pitch { get { return _pitch; } set { _pitch = value; } }
         public bool loop { get { return _loop; } set { _loop = value; } }
 
         public bool isPlaying
@@ -35,11 +31,6 @@ namespace UnityEngine
             _playing = false;
         }
 
-        public void PlayOneShot(AudioClip clip)
-        {
-            played.Add(clip);
-        }
-
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             played.Add(clip);
@@ -49,7 +40,6 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static float volume { get; set; }
-        public static bool pause { get; set; }
 
         static AudioListener()
         {

@@ -54,18 +54,6 @@ namespace UnityEngine
                 && lo.z <= ohi.z && hi.z >= olo.z;
         }
 
-        private void SetMinMax(Vector3 lo, Vector3 hi)
-        {
-            m_Extents = (hi - lo) * 0.5f;
-            m_Center = lo + m_Extents;
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
-        }
-
         public bool IntersectRay(Ray ray, out float distance)
         {
             distance = 0f;

@@ -54,17 +54,6 @@ namespace UnityEngine
             }
         }
 
-        // Active as far as the hierarchy says, whether or not the object is in the scene.
-        internal bool activeInTree
-        {
-            get
-            {
-                if (!_activeSelf) return false;
-                Transform parent = _transform.parent;
-                return parent == null || parent.gameObject.activeInTree;
-            }
-        }
-
         public void SetActive(bool value)
         {
             if (_activeSelf == value) return;
@@ -137,11 +126,6 @@ namespace UnityEngine
         {
             T[] found = GetComponentsInChildren<T>(false);
             return found.Length > 0 ? found[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)

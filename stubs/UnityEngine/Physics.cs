@@ -102,11 +102,6 @@ namespace UnityEngine
         public Vector3 point { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
-
-        public Transform transform
-        {
-            get { return collider != null ? collider.transform : null; }
-        }
     }
 
     public static class Physics
@@ -147,8 +142,7 @@ namespace UnityEngine
                 if (!b.IntersectRay(ray, out distance) || distance > maxDistance) continue;
                 if (hit && distance >= hitInfo.distance) continue;
                 hit = true;
-                Vector3 point = ray.GetPoint(distance);
-                hitInfo = new RaycastHit { point = point, distance = distance, collider = c };
+                hitInfo = new RaycastHit { point = ray.GetPoint(distance), distance = distance, collider = c };
             }
             return hit;
         }

@@ -39,7 +39,5 @@ namespace UnityEngine
                 return new Vector2((float)Math.Cos(angle) * radius, (float)Math.Sin(angle) * radius);
             }
         }
-
-        // Uniformly distributed unit quaternion (Shoemake's method).
     }
 }
